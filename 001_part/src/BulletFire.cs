@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Fires one bullet per Z key press while magazines and bullets remain.
+/// </summary>
+[Serializable]
+public class bulletFire : MonoBehaviour
+{
+  public Rigidbody bullet;
+  public float power = 1500f;
+  public float damage = 100f;
+  public float reloadtime = 4f;
+  public int magcount = 10;
+  /// <summary>
+  /// Hex literal; a full magazine is 21 bullets.
+  /// </summary>
+  public int magbulletcount = 0x15;
+  public int bulletcount;
+  private bool reloading;
+
+  public virtual void Start()
+  {
+    this.bulletcount = this.magbulletcount;
+  }
+
+  public virtual void Update()
+  {
+    // No firing once magcount reaches 0; nothing here lowers magcount or bulletcount.
+    if (this.magcount > 0)
+    {
+      this.fireWeapon();
+      if (this.magcount == 0)
+      {
+        print("Out of magazines .. go find some more");
+      }
+    }
+  }
+
+  public virtual void fireWeapon()
+  {
+    if (Input.GetKeyDown(KeyCode.Z) && (this.bulletcount > 0))
+    {
+      Rigidbody rigidbody = UnityEngine.Object.Instantiate(this.bullet, base.transform.position, base.transform.rotation) as Rigidbody;
+      // Local forward turned into world space so the push follows the gun's facing.
+      Vector3 vector = base.transform.TransformDirection(Vector3.forward);
+      rigidbody.AddForce(vector * this.power);
+    }
+  }
+}
