@@ -26,7 +26,7 @@ public class bulletFire : MonoBehaviour
 
   public virtual void Update()
   {
-    // No firing once magcount reaches 0; nothing here lowers magcount or bulletcount.
+    // No firing once magcount reaches 0; the shot that empties the last magazine prints once.
     if (this.magcount > 0)
     {
       this.fireWeapon();
@@ -39,12 +39,26 @@ public class bulletFire : MonoBehaviour
 
   public virtual void fireWeapon()
   {
-    if (Input.GetKeyDown(KeyCode.Z) && (this.bulletcount > 0))
+    if (Input.GetKeyDown(KeyCode.Z) && (this.bulletcount > 0) && !this.reloading)
     {
       Rigidbody rigidbody = UnityEngine.Object.Instantiate(this.bullet, base.transform.position, base.transform.rotation) as Rigidbody;
       // Local forward turned into world space so the push follows the gun's facing.
       Vector3 vector = base.transform.TransformDirection(Vector3.forward);
       rigidbody.AddForce(vector * this.power);
+      // The shot that empties the magazine uses it up; while magazines remain, the next one is
+      // loaded after reloadtime seconds.
+      this.bulletcount--;
+      if ((this.bulletcount == 0) && (--this.magcount > 0))
+      {
+        this.reloading = true;
+        this.Invoke("Reload", this.reloadtime);
+      }
     }
+  }
+
+  public virtual void Reload()
+  {
+    this.bulletcount = this.magbulletcount;
+    this.reloading = false;
   }
 }

@@ -90,6 +90,7 @@ public class GameGUI : MonoBehaviour
     target = GameObject.Find(GameControl.PlayerCar);
     HudBg1 = Resources.Load("HUD/left") as Texture2D;
     HudBg2 = Resources.Load("HUD/right") as Texture2D;
+    Timeleft = Resources.Load("HUD/Timeleft") as Texture2D;
     this.PauseBtnStyle.normal.background = Resources.Load("HUD/Pause_n") as Texture2D;
     this.PauseBtnStyle.hover.background = Resources.Load("HUD/pause_h") as Texture2D;
     this.PauseBtnStyle.active.background = Resources.Load("HUD/pause_h") as Texture2D;
@@ -158,9 +159,9 @@ public class GameGUI : MonoBehaviour
       this.size.x = this.TempSize;
       this.ProgressDeltaTime = 0.0f;
     }
-    if (GameControl.GetInstance().isCrashed)
+    if (GameControl.GetInstance().isCrashed && !this.CrashTimeNoted)
     {
-      // Starts a new coroutine on every frame while isCrashed is true, not just once.
+      // BikeCrashed notes the crash, so it starts once per crash.
       this.StartCoroutine(this.BikeCrashed());
     }
     this.currentSpeed = (int) this.target.rigidbody.velocity.magnitude;
@@ -206,6 +207,7 @@ public class GameGUI : MonoBehaviour
       GameState = GameStates.OVER;
       GameControl.life = 3;
     }
+    this.CrashTimeNoted = true;
     // Audio is paused one second later, so crash sounds can still be heard.
     yield return new WaitForSeconds(1f);
     AudioListener.pause = true;
@@ -440,8 +442,7 @@ public class GameGUI : MonoBehaviour
       else
       {
         Debug.Log("Request Completed!: " + www.text);
-        // Saves the PlayerName field, not the PName argument that was sent.
-        PlayerPrefs.SetString(GameControl.PLAYER_NAME_KEY, this.PlayerName);
+        PlayerPrefs.SetString(GameControl.PLAYER_NAME_KEY, PName);
         PlayerPrefs.SetInt(GameControl.PLAYER_EXISTS_KEY, 1);
         PlayerPrefs.Save();
         this.MainDialog = true;

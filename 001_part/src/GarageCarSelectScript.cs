@@ -184,7 +184,8 @@ public class GarageCarSelectScript : MonoBehaviour {
 				}
 				else if(GameControl.PlayerCar=="NYPDFOrdNew")
 				{
-					
+					NYPDFOrdNew.SetActive(false);
+					MitsubishiL200.SetActive(true);
 					GameControl.PlayerCar="Mitsubishil200";
 					SelectedCar=GameObject.Find(GameControl.PlayerCar).transform;
 					
@@ -205,8 +206,8 @@ public class GarageCarSelectScript : MonoBehaviour {
 				}
 				else if(GameControl.PlayerCar=="Mitsubishil200")
 				{
-					NYPDFOrdNew.SetActive(false);
-					MitsubishiL200.SetActive(true);
+					MitsubishiL200.SetActive(false);
+					Murcilago.SetActive(true);
 					GameControl.PlayerCar="Murcilago";
 					SelectedCar=GameObject.Find(GameControl.PlayerCar).transform;
 					
@@ -280,7 +281,7 @@ public class GarageCarSelectScript : MonoBehaviour {
 					Murcilago.SetActive(true);					
 					GameControl.PlayerCar="Murcilago";
 					SelectedCar=GameObject.Find(GameControl.PlayerCar).transform;					
-					CarName="Murcilagos";
+					CarName="Murcilago";
 					CarStatus="Top Speed 320 km/h";
 					
 					if(CoinsCollected>=MurcilagoCoins)

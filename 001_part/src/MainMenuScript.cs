@@ -50,9 +50,8 @@ public class MainMenuScript : MonoBehaviour {
 		 w = Screen.width;
 		h = Screen.height;
 		
-		// The toggle starts on at every load, so the first OnGUI pass sets GameControl's VolumeOn
-		// back to true.
-		sound = true;
+		// The toggle starts from GameControl's VolumeOn, so the player's mute survives a reload.
+		sound = GameControl.GetInstance().VolumeOn;
 		
 		SoundOn = Resources.Load("Sound_on") as Texture;
 		SoundOff = Resources.Load("Sound_off") as Texture;

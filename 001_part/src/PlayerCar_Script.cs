@@ -209,6 +209,7 @@ public class PlayerCar_Script : MonoBehaviour
     public virtual void Start()
     {
         time = timeMax;
+        plyerCarHealth = 100;
         NosBoostTm = transform.Find("NosBoost");
         NosBoostTm.active = false;
         //..:: Setting Game Speed limits ::..
@@ -219,7 +220,7 @@ public class PlayerCar_Script : MonoBehaviour
             CenterOfMassValue = 0.0f;
             steerSensitivity = 1;
         }
-        else if (GameControl.PlayerCar == "MitsubishiL200")
+        else if (GameControl.PlayerCar == "Mitsubishil200")
         {
             GameControl.GetInstance().SetSpeedLimits(220, 250);
             PlayerCar = PlayerCars.MITSUBISHIL200;
@@ -310,8 +311,8 @@ public class PlayerCar_Script : MonoBehaviour
         //..::Getting HealthBar Textures::..
         playerCarHealthBarFull = Resources.Load("Health-bar2") as Texture2D;
         playerCarHealthBarEmpty = Resources.Load("Health-bar-e") as Texture2D;
-        // The empty bar width is fixed from the health at Start: 100 / 400 = 0.25 of the screen.
-        // plyerCarHealth is static and Start does not reset it.
+        // The empty bar width is fixed from the full health set at Start: 100 / 400 = 0.25 of the
+        // screen.
         totalHealthBarWidth = plyerCarHealth / playerCarHealthPercnt;
         Exploded = false;
     }
@@ -389,11 +390,13 @@ public class PlayerCar_Script : MonoBehaviour
         if (dest)
             destroytimer -= Time.deltaTime;
 
-        // Once destroytimer runs out, the car is set upright. destroytimer is not refilled here.
+        // Once destroytimer runs out, the car is set upright and the timer refilled for the next
+        // crash.
         if (destroytimer <= 0 && dest)
         {
             transform.rotation = Quaternion.identity;
             dest = false;
+            destroytimer = 3;
 
         }
 
