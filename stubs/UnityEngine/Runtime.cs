@@ -74,8 +74,8 @@ namespace UnityEngine
     {
         public float pitch = 1;
         public AudioClip clip;
-        public int oneShotsPlayed { get; private set; }
-        public void PlayOneShot(AudioClip clip) { if (!AudioListener.pause) oneShotsPlayed++; }
+        /// <summary>There is no sound device here, so nothing is heard.</summary>
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class AnimationClip : Object { }
@@ -90,7 +90,7 @@ namespace UnityEngine
     {
         string[] clips = new string[0];
         [NonSerialized] List<AnimationState> states;
-        public string playing { get; private set; }
+        internal string playing;
 
         List<AnimationState> States => states ??= clips.Select(n => new AnimationState { name = n }).ToList();
 
