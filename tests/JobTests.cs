@@ -196,8 +196,7 @@ public class JobTests
     {
         Play.Start(2);
         var driver = Play.Script<PlayerCar_Script>("Murcilago");
-        var car = (Transform)Object.Instantiate(driver.Car2Model, Vector3.zero, Quaternion.identity);
-        car.position = new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, 2000);
+        Transform car = Play.Spawn(driver.Car2Model, 2000).transform;
         var traffic = car.GetComponent<Car2AIScript>();
         traffic.setPosition(CarDirection.Right, CarPosition.Left);
         Play.Seconds(1);

@@ -67,6 +67,14 @@ public static class Play
     public static object Field(object o, string name) =>
         o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
+    /// <summary>A traffic car cloned from its prefab, as the race's pools are, in the left lane at z.</summary>
+    public static GameObject Spawn(Transform model, float z)
+    {
+        var car = (Transform)UnityEngine.Object.Instantiate(model, Vector3.zero, Quaternion.identity);
+        car.position = new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, z);
+        return car.gameObject;
+    }
+
     public static Collision Hit(Collider self, Collider other) =>
         new Collision { contacts = new[] { new ContactPoint { point = other.transform.position, thisCollider = self, otherCollider = other } } };
 

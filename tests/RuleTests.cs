@@ -8,13 +8,6 @@ public class RaceRuleTests
     static PlayerCar_Script Driver => Play.Script<PlayerCar_Script>(GameControl.PlayerCar);
     static Collider Part(GameObject car, string name) => car.transform.Find(name).GetComponent<BoxCollider>();
 
-    static GameObject Traffic(Transform model, float z)
-    {
-        var car = (Transform)Object.Instantiate(model, Vector3.zero, Quaternion.identity);
-        car.position = new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, z);
-        return car.gameObject;
-    }
-
     [Theory]
     [InlineData("Murcilago", 200, 250)]
     [InlineData("Mitsubishil200", 220, 250)]
@@ -54,7 +47,7 @@ public class RaceRuleTests
     {
         Play.Start(2);
         GameObject car = Play.Find("Murcilago");
-        GameObject traffic = Traffic(Driver.Car1Model, 3000);
+        GameObject traffic = Play.Spawn(Driver.Car1Model, 3000);
         GameControl.NosCollected = true;
         Play.Seconds(4.8f);
         Assert.True(PlayerCar_Script.Guard);
@@ -72,7 +65,7 @@ public class RaceRuleTests
     {
         Play.Start(2);
         GameObject car = Play.Find("Murcilago");
-        Collider other = Part(Traffic(Driver.Car1Model, 3000), "SideCollider1");
+        Collider other = Part(Play.Spawn(Driver.Car1Model, 3000), "SideCollider1");
         car.rigidbody.constraints = RigidbodyConstraints.FreezePosition;
         Play.Seconds(1.1f);
         GameControl.life = 1;
@@ -187,12 +180,7 @@ public class WeaponRuleTests
 {
     static PlayerCar_Script Driver => Play.Script<PlayerCar_Script>("Murcilago");
 
-    static T Spawn<T>(Transform model, float z) where T : Component
-    {
-        var car = (Transform)Object.Instantiate(model, Vector3.zero, Quaternion.identity);
-        car.position = new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, z);
-        return car.GetComponent<T>();
-    }
+    static T Spawn<T>(Transform model, float z) where T : Component => Play.Spawn(model, z).GetComponent<T>();
 
     static void Shoot(Component car, string tag, int times)
     {
