@@ -77,6 +77,7 @@ public static class Program
     {
         GameObject target = GameObject.Find(w[1]);
         if (!target) { Console.WriteLine("no active object " + w[1]); return; }
+        bool called = false;
         foreach (MonoBehaviour b in target.GetComponents(typeof(MonoBehaviour)))
         {
             MethodInfo m = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -84,7 +85,9 @@ public static class Program
             if (m == null) continue;
             object[] args = w.Length > 3 ? new[] { Convert(w[3], m.GetParameters()[0].ParameterType) } : new object[0];
             Engine.Call(b, w[2], args);
+            called = true;
         }
+        if (!called) Console.WriteLine($"no method {w[2]} on {w[1]}");
     }
 
     static object Convert(string s, Type type) =>

@@ -137,7 +137,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        internal static IEnumerable<T> Active<T>() where T : Collider =>
+        internal static T[] Active<T>() where T : Collider =>
             Engine.objects.SelectMany(g => g.components.OfType<T>())
                 .Where(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy).ToArray();
 
@@ -148,7 +148,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in Engine.objects.ToArray().SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
                 if (body.gameObject.activeInHierarchy && !body.destroyed) body.Step(dt);
-            BoxCollider[] boxes = Active<BoxCollider>().ToArray();
+            BoxCollider[] boxes = Active<BoxCollider>();
             var bounds = boxes.Select(Swept).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             var messages = new List<(GameObject to, string message, object arg)>();
