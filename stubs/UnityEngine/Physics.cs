@@ -28,11 +28,10 @@ namespace UnityEngine
         public void AddForce(Vector3 force) => velocity += force / mass * 0.02f;
         public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
 
-        internal void Step(float dt)
+        internal void Step(float dt, WheelCollider[] wheels)
         {
             moved = Vector3.zero;
             if (isKinematic || dt <= 0) return;
-            WheelCollider[] wheels = Physics.Active<WheelCollider>().Where(w => w.attachedRigidbody == this).ToArray();
             if (wheels.Length > 0) Drive(wheels, dt);
             Vector3 step = velocity * dt;
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) step.x = 0;
@@ -146,17 +145,19 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends the messages of the overlaps that started.</summary>
         internal static void Step(float dt)
         {
+            ILookup<Rigidbody, WheelCollider> wheels = Active<WheelCollider>().ToLookup(w => w.attachedRigidbody);
             foreach (Rigidbody body in Engine.objects.ToArray().SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
-                if (body.gameObject.activeInHierarchy && !body.destroyed) body.Step(dt);
+                if (body.gameObject.activeInHierarchy && !body.destroyed) body.Step(dt, wheels[body].ToArray());
             BoxCollider[] boxes = Active<BoxCollider>();
-            var bounds = boxes.Select(Swept).ToArray();
+            Rigidbody[] bodies = boxes.Select(b => b.attachedRigidbody).ToArray();
+            var bounds = boxes.Select((b, i) => Swept(b, bodies[i])).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             var messages = new List<(GameObject to, string message, object arg)>();
             for (int i = 0; i < boxes.Length; i++)
                 for (int j = i + 1; j < boxes.Length; j++)
                 {
                     BoxCollider a = boxes[i], b = boxes[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if ((ra == null && rb == null) || ra == rb || !Overlap(bounds[i], bounds[j])) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
@@ -184,10 +185,10 @@ namespace UnityEngine
         static GameObject Target(Collider c) => c.attachedRigidbody?.gameObject ?? c.gameObject;
 
         /// <summary>A moving body's box stretched back over this step, so fast bullets still hit.</summary>
-        static (Vector3 min, Vector3 max) Swept(BoxCollider box)
+        static (Vector3 min, Vector3 max) Swept(BoxCollider box, Rigidbody body)
         {
             var (min, max) = box.Bounds();
-            Vector3 back = box.attachedRigidbody?.moved ?? Vector3.zero;
+            Vector3 back = body?.moved ?? Vector3.zero;
             return (Min(min, min - back), Max(max, max - back));
         }
 
