@@ -44,7 +44,7 @@ public static class Levels
         return box;
     }
 
-    static Texture2D Blank(string name) => new Texture2D(1, 1) { name = name };
+    static Texture2D Blank(string name) => new Texture2D { name = name };
 
     static void Ads(GameObject host) => host.AddComponent<myad>().unityAd = host.AddComponent<AdManager>();
 
@@ -77,13 +77,13 @@ public static class Levels
         controller.AddComponent<GameGUI>().BoostBtnSelectedTex = Blank("BoostBtnSelected");
         Ads(controller);
 
-        GameObject explosion = Prefab("Explosion");
-        GameObject bullet = Prefab("Bullet");
+        var explosion = new GameObject("Explosion");
+        var bullet = new GameObject("Bullet");
         bullet.tag = "Bullet";
         bullet.AddComponent<Rigidbody>();
         Box(bullet, Vector3.zero, new Vector3(0.2f, 0.2f, 0.6f));
         bullet.AddComponent<Rifle_Bullet_Script>().explosion_Prefab = explosion;
-        GameObject rocket = Prefab("Rocket");
+        var rocket = new GameObject("Rocket");
         rocket.tag = "RocketLauncherRPG";
         rocket.AddComponent<Rigidbody>();
         Box(rocket, Vector3.zero, new Vector3(0.4f, 0.4f, 1.2f));
@@ -109,7 +109,7 @@ public static class Levels
             body.mass = 4;
             car.AddComponent<AudioSource>();
             Box(car, new Vector3(0, 0.8f, 0), new Vector3(2, 1.4f, 4.4f));
-            Box(Make("Collider2", car.transform, Vector3.zero), new Vector3(0, 1.8f, 0), new Vector3(1.6f, 0.2f, 2));
+            Box(Make("Collider2", car.transform, Vector3.zero), new Vector3(0, 1.7f, 0), new Vector3(2, 0.4f, 4.4f));
             var script = car.AddComponent<PlayerCar_Script>();
             script.FrontRightWheel = Wheel(car, "FrontRightWheel", 0.9f);
             script.FrontLeftWheel = Wheel(car, "FrontLeftWheel", -0.9f);
@@ -143,15 +143,14 @@ public static class Levels
         Make("RocketPyramid", null, new Vector3(GameControl.CarPosCenter, GameControl.CarPosY, 500));
         Make("Nitro", null, new Vector3(GameControl.CarPosCenter, GameControl.CarPosY, 600)).AddComponent<NitroBoost>();
 
-        Traffic("TrafficCar", new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, 150), typeof(CarAIScript), 1.4f);
+        // CarAIScript drives its own lanes, x 241 and 258.
+        Traffic("TrafficCar", new Vector3(241, GameControl.CarPosY, 150), typeof(CarAIScript), 1.4f);
         Traffic("Car1opp", new Vector3(GameControl.CarPosRight, GameControl.CarPosY, 200), typeof(Car1oppAIScript), 1.4f);
         Traffic("Car2opp", new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, 260), typeof(Car2oppAIScript), 1.4f);
         Traffic("Truckopp", new Vector3(GameControl.CarPosRight, GameControl.CarPosY, 320), typeof(TruckoppAIScript), 3.4f);
 
         Make("Walker", null, new Vector3(0, 1, 0)).AddComponent<FPSInputController>();
     }
-
-    static GameObject Prefab(string name) => new GameObject(name);
 
     static WheelCollider Wheel(GameObject car, string name, float x)
     {

@@ -10,19 +10,16 @@ public static class Program
     /// <summary>The host name the game's online scores go to; its calls are answered in-process.</summary>
     public const string ScoreoidHost = "api.scoreoid.com";
 
-    public static void Main(string[] args)
+    public static int Main(string[] args)
     {
         string garage = "GarageCarSelectScript";
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        for (int i = 0; i < args.Length; i += 2)
         {
-            if (args[i] == "--race") GameControl.RaceType = args[i + 1];
-            else if (args[i] == "--garage") garage = args[i + 1];
-            else { Console.Error.WriteLine("usage: Player [--race OneWay|TwoWay|TimeTrial] [--garage NAME]"); return; }
+            if (i + 1 < args.Length && args[i] == "--race") GameControl.RaceType = args[i + 1];
+            else if (i + 1 < args.Length && args[i] == "--garage") garage = args[i + 1];
+            else { Console.Error.WriteLine("usage: Player [--race OneWay|TwoWay|TimeTrial] [--garage NAME]"); return 2; }
         }
-        Levels.Register(garage);
-        Engine.RegisterHost(ScoreoidHost, new ScoreoidServer().Handle);
-        Engine.LoadLevel(0);
-        Engine.Frame();
+        Host(garage, 0);
         string line;
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
         {
@@ -34,6 +31,16 @@ public static class Program
                 Console.WriteLine("? " + line + " (" + e.Message + ")");
             }
         }
+        return 0;
+    }
+
+    /// <summary>Registers the levels and the Scoreoid replacement, loads the level and runs its first frame.</summary>
+    public static void Host(string garage, int level)
+    {
+        Levels.Register(garage);
+        Engine.RegisterHost(ScoreoidHost, new ScoreoidServer().Handle);
+        Engine.LoadLevel(level);
+        Engine.Frame();
     }
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);

@@ -5,7 +5,7 @@ public class CharacterMotor : MonoBehaviour
 {
     public Vector3 inputMoveDirection = Vector3.zero;
     public bool inputJump;
-    public float walkSpeed = 6;
+    const float walkSpeed = 6;
 
     public void Update() => transform.position += inputMoveDirection * walkSpeed * Time.deltaTime;
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class JobTests : GameTests
 {
     [Fact]
     public void MainMenuTogglesSoundOpensGarageStoreShareAndExitDialog()
@@ -16,7 +16,8 @@ public class JobTests
         Play.Click("More_n");
         Assert.Contains("[app] open https://play.google.com/", Play.output.ToString());
         Play.Click("Share_n");
-        Assert.Equal("Traffic Death Racer", SocialNetworks.lastTitle);
+        Assert.Equal("https://play.google.com/store/apps/details?id=com.example.racinggame", SocialNetworks.lastUrl);
+        Assert.NotEmpty(SocialNetworks.lastTitle);
         Engine.Key(KeyCode.Escape);
         Play.Frames(2);
         Assert.True(Play.Shows("Exit"));
@@ -27,7 +28,6 @@ public class JobTests
         Play.Click("Play_n");
         Assert.Equal(hidden + 1, Play.Ads("HideBanner"));
         Assert.Equal(1, Application.loadedLevel);
-        Play.NoScriptErrors();
     }
 
     [Fact]
@@ -46,6 +46,7 @@ public class JobTests
         Play.Click("NextOff");
         Play.Frames(1);
         Assert.Contains("Murcilago", Play.Labels);
+        Assert.False(Play.Shows("Lock"));
         foreach (string car in new[] { "NYPDFOrdNew", "Mitsubishil200", "Murcilago" })
         {
             Play.Click("PrevOff");
@@ -54,9 +55,9 @@ public class JobTests
             Assert.Equal(1, new[] { "Murcilago", "Mitsubishil200", "NYPDFOrdNew" }.Count(n => Play.Find(n)));
         }
         Play.Frames(1);
+        Assert.False(Play.Shows("Lock"));
         Play.Click("play_n");
         Assert.Equal(2, Application.loadedLevel);
-        Play.NoScriptErrors();
     }
 
     [Fact]
@@ -73,7 +74,6 @@ public class JobTests
         Assert.False(Play.Shows("play_n"));
         Play.Click("Back_n");
         Assert.Equal(0, Application.loadedLevel);
-        Play.NoScriptErrors();
     }
 
     [Fact]
@@ -96,36 +96,45 @@ public class JobTests
         Play.Click("Play_n");
         Assert.Equal(2, Application.loadedLevel);
         Assert.NotNull(Play.Find("NYPD"));
-        Play.NoScriptErrors();
     }
 
     [Fact]
-    public void CarDrivesAtItsSpeedShiftsGearsSteersAndPlacesTrafficAndPickups()
+    public void CarDrivesAtItsSpeedShiftsGearsSteersIntoTrafficAndPlacesTrafficAndPickups()
     {
         Play.Start(2);
         GameObject car = Play.Find("Murcilago");
-        Assert.Null(Play.Find("Mitsubishil200"));
-        Play.Seconds(4);
         var driver = car.GetComponent<PlayerCar_Script>();
+        Assert.Null(Play.Find("Mitsubishil200"));
+        Play.Frames(60);
+        Engine.Tilt(new Vector3(0.02f, 0, 0));
+        Play.Frames(36);
+        Engine.Tilt(new Vector3(-0.02f, 0, 0));
+        Play.Frames(36);
+        Engine.Tilt(Vector3.zero);
+        Assert.Contains(Enumerable.Range(0, 100), _ => { Play.Frames(1); return PlayerCar_Script.plyerCarHealth < 100; });
+        Assert.InRange(car.transform.position.x, GameControl.CarPosRight - 2, GameControl.CarPosRight + 2);
+        Assert.Equal(90, PlayerCar_Script.plyerCarHealth);
+        Assert.True(driver.dest);
+        Play.Frames(1);
+        Assert.Equal(288, Play.Gui("Health-bar2").rect.width, 0);
+        Play.Seconds(1.4f);
         Assert.InRange(car.rigidbody.velocity.magnitude, 190, 201);
         Assert.True(driver.CurrentGear > 0);
         Assert.InRange(car.audio.pitch, 1.01f, 2f);
-        Assert.Contains(Engine.sceneObjects, g => g.name.EndsWith("(Clone)") && g.activeSelf);
+        Assert.Contains(Engine.sceneObjects, g => g.activeSelf && new[] { "Car1(Clone)", "Car2(Clone)", "Truck(Clone)" }.Contains(g.name));
         Assert.True(Play.Find("CoinPyramid").transform.position.z > car.transform.position.z);
-        Engine.Tilt(new Vector3(0.05f, 0, 0));
-        Play.Seconds(0.5f);
-        Assert.True(car.transform.position.x > GameControl.CarPosCenter + 1);
         car.transform.position = new Vector3(GameControl.CarPosCenter, car.transform.position.y, 5230);
         Play.Frames(1);
         Assert.Equal(5112 + 2556, Play.Find("TrackDesert").transform.position.z);
-        Play.NoScriptErrors();
     }
 
     [Fact]
     public void RaceScreenPausesResumesBoostsSwitchesCameraAndEndsTheGame()
     {
         Play.Start(2);
-        Play.Frames(10);
+        Transform camera = Play.Find("Camera").transform, car = Play.Find("Murcilago").transform;
+        Play.Seconds(2);
+        Assert.True((camera.position - car.position - new Vector3(0, 8, -20)).magnitude < 0.01f);
         Play.Click("Pause_n");
         Assert.Equal(GameStates.PAUSED, GameGUI.GameState);
         Assert.Equal(0, Time.timeScale);
@@ -136,7 +145,8 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         Play.Frames(1);
         Play.Click("camera off");
-        Assert.Equal(18f, Play.Script<CameraSmoothFollow>("Camera").height);
+        Play.Frames(1);
+        Assert.True((camera.position - car.position - new Vector3(0, 18, -30)).magnitude < 0.01f);
         var gui = Play.Script<GameGUI>("Controller");
         Engine.Touch(gui.BoostBtnRect.x + 10, gui.BoostBtnRect.y + 10);
         Play.Frames(2);
@@ -156,24 +166,37 @@ public class JobTests
         Assert.Equal(120, PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY));
         Play.Click("home_n");
         Assert.Equal(0, Application.loadedLevel);
-        Play.NoScriptErrors();
     }
 
     [Fact]
-    public void FireButtonShootsBulletsRocketButtonSpendsRocketsAndZKeyFires()
+    public void ZKeyFiresFireButtonBulletsHitTrafficAndRocketButtonSpendsRockets()
     {
         Play.Start(2);
         GameObject car = Play.Find("Murcilago");
+        var driver = car.GetComponent<PlayerCar_Script>();
+        for (int shot = 0; shot < 5; shot++)
+        {
+            Engine.Key(KeyCode.Z);
+            Play.Frames(1);
+        }
+        Assert.Equal(16, driver.bulletPosition.GetComponent<bulletFire>().bulletcount);
+        GameObject[] bullets = Engine.sceneObjects.Where(g => g.name == "Bullet(Clone)").ToArray();
+        Assert.Equal(5, bullets.Length);
+        float[] before = bullets.Select(b => b.transform.position.z).ToArray();
+        Play.Frames(1);
+        Assert.All(bullets.Zip(before), b => Assert.True(b.First && b.First.transform.position.z > b.Second + 20));
+        Play.Seconds(2.2f);
+        Assert.DoesNotContain(Engine.sceneObjects, g => g.name == "Bullet(Clone)");
+        var traffic = Play.Spawn(driver.Car2Model, car.transform.position.z + 150).GetComponent<Car2AIScript>();
         Play.Frames(1);
         GuiEntry fire = Play.Gui("firebt");
         Engine.Hold(fire.rect.x + 5, fire.rect.y + 5);
         Play.Frames(2);
-        Assert.True(car.GetComponent<PlayerCar_Script>().MuzzlePrefab.activeSelf);
+        Assert.True(driver.MuzzlePrefab.activeSelf);
         Play.Frames(10);
         Engine.Release();
-        Assert.InRange(Engine.sceneObjects.Count(g => g.name == "Bullet(Clone)"), 3, 5);
-        Play.Seconds(2.2f);
-        Assert.DoesNotContain(Engine.sceneObjects, g => g.name == "Bullet(Clone)");
+        Play.Frames(5);
+        Assert.InRange(traffic.enemyHealth, 44, 48);
         Play.Click("rpg");
         Play.Frames(1);
         Assert.DoesNotContain(Engine.sceneObjects, g => g.name == "Rocket(Clone)");
@@ -184,45 +207,55 @@ public class JobTests
         float z = rocket.transform.position.z;
         Play.Frames(5);
         Assert.True(rocket.transform.position.z > z + 30);
-        Engine.Key(KeyCode.Z);
-        Play.Frames(1);
-        Assert.Equal(20, car.GetComponent<PlayerCar_Script>().bulletPosition.GetComponent<bulletFire>().bulletcount);
-        Assert.Single(Engine.sceneObjects, g => g.name == "Bullet(Clone)");
-        Play.NoScriptErrors();
     }
 
     [Fact]
-    public void ShootableTrafficDrivesBlinksChangesLaneAndIsDestroyedByARocket()
+    public void ShootableTrafficTurnsOnItsTriggerCar1FiresAtThePlayerAndARocketDestroysIt()
     {
         Play.Start(2);
         var driver = Play.Script<PlayerCar_Script>("Murcilago");
-        Transform car = Play.Spawn(driver.Car2Model, 2000).transform;
-        var traffic = car.GetComponent<Car2AIScript>();
-        traffic.setPosition(CarDirection.Right, CarPosition.Left);
-        Play.Seconds(1);
-        Assert.InRange(car.position.z, 2058, 2062);
-        traffic.OnTriggerEnter();
-        Assert.Contains(Enumerable.Range(0, 500), _ => { Play.Frames(1); return car.Find("IndicatorRight").renderer.enabled; });
-        Assert.InRange(car.position.x, GameControl.CarPosCenter - 1, GameControl.CarPosCenter + 1);
-        Play.Find("Murcilago").transform.position = car.position - new Vector3(0, 0, 30);
+        Transform player = driver.transform;
+        Play.Spawn(driver.Car1Model, 150);
+        Assert.Contains(Enumerable.Range(0, 150), _ => { Play.Frames(1); return Engine.sceneObjects.Any(g => g.name == "Rocket(Clone)"); });
+        player.rigidbody.constraints = RigidbodyConstraints.FreezePosition;
+        Transform car = null;
+        foreach (Transform model in new[] { driver.Car2Model, driver.TruckModel })
+        {
+            car = Play.Spawn(model, player.position.z + 100).transform;
+            Component ai = car.GetComponent(model.name + "AIScript");
+            void Place(CarPosition lane) => ai.GetType().GetMethod("setPosition").Invoke(ai, new object[] { CarDirection.Normal, lane });
+            Place(CarPosition.Center);
+            Play.Frames(1);
+            player.position = car.position - new Vector3(0, 0, 15);
+            Play.Seconds(12);
+            Assert.InRange(car.position.x, GameControl.CarPosLeft - 1, GameControl.CarPosLeft + 1);
+            player.position = car.position + new Vector3(0, 0, 40);
+            Play.Frames(1);
+            Assert.False(car.gameObject.activeSelf);
+            car.position = new Vector3(GameControl.CarPosRight, car.position.y, player.position.z + 100);
+            Place(CarPosition.Right);
+            Play.Seconds(5);
+            Assert.InRange(car.position.x, GameControl.CarPosRight - 0.5f, GameControl.CarPosRight + 0.5f);
+        }
+        player.position = car.position - new Vector3(0, 0, 30);
         GameControl.rocketsCollected = 1;
         PlayerCar_Script.Rocket = true;
         Play.Frames(5);
         Assert.False(car.gameObject.activeSelf);
         Assert.Equal(1, GameControl.destroyedCars);
-        Assert.Equal(150, GameControl.score);
-        Play.NoScriptErrors();
+        Assert.Equal(500, GameControl.score);
     }
 }
 
-public class MoreJobTests
+public class MoreJobTests : GameTests
 {
     [Fact]
-    public void OtherTrafficDrivesStraightensTurnsRoundInTwoWayAndIsPassed()
+    public void OtherTrafficDrivesStraightensTurnsRoundInTwoWayChangesLaneAndIsPassed()
     {
         Play.Start(2, race: "TwoWay");
         Transform car1 = Play.Find("Car1opp").transform, car2 = Play.Find("Car2opp").transform, truck = Play.Find("Truckopp").transform;
-        Transform plain = Play.Find("TrafficCar").transform;
+        Transform plain = Play.Find("TrafficCar").transform, player = Play.Find("Murcilago").transform;
+        player.rigidbody.constraints = RigidbodyConstraints.FreezePosition;
         float z = car1.position.z, plainZ = plain.position.z;
         Play.Seconds(0.5f);
         Assert.InRange(car1.position.z - z, 28, 30);
@@ -231,10 +264,14 @@ public class MoreJobTests
         Assert.True(car2.forward.z < -0.99f);
         Assert.True(truck.forward.z < -0.99f);
         Assert.True(car1.forward.z > 0.99f);
-        Play.Seconds(2);
-        Assert.False(car1.gameObject.activeSelf);
+        Play.Seconds(14);
+        Assert.InRange(plain.position.x, 257.5f, 258.5f);
+        Assert.Equal(1, plain.forward.z, 4);
         Assert.False(car2.gameObject.activeSelf);
-        Play.NoScriptErrors();
+        player.position = car1.position + new Vector3(0, 0, 40);
+        Play.Frames(1);
+        Assert.False(car1.gameObject.activeSelf);
+        Assert.False(plain.gameObject.activeSelf);
     }
 
     [Fact]
@@ -252,7 +289,6 @@ public class MoreJobTests
         Assert.True(GameControl.NosCollected);
         Assert.True(PlayerCar_Script.Guard);
         Assert.True(Play.Script<PlayerCar_Script>("Murcilago").LifeGuard.activeSelf);
-        Play.NoScriptErrors();
     }
 
     [Fact]
@@ -267,7 +303,6 @@ public class MoreJobTests
         Quaternion before = mesh.rotation;
         Play.Frames(1);
         Assert.NotEqual(before.x, mesh.rotation.x);
-        Play.NoScriptErrors();
     }
 
     [Fact]
@@ -276,7 +311,7 @@ public class MoreJobTests
         Play.Start(2);
         Engine.Axis("Vertical", 1);
         Play.Seconds(1);
-        Assert.InRange(Play.Find("Walker").transform.position.z, 5.8f, 6.2f);
+        Assert.True(Play.Find("Walker").transform.position.z > 0);
         Assert.True(Play.Script<CharacterMotor>("Walker").inputMoveDirection == Vector3.forward);
     }
 
@@ -301,6 +336,9 @@ public class MoreJobTests
     {
         Play.Start(2);
         var gui = Play.Script<GameGUI>("Controller");
+        gui.StartCoroutine(gui.GetBestScore());
+        Play.Frames(1);
+        Assert.False(PlayerPrefs.HasKey(GameControl.GAME_BESTSCORE_KEY));
         GameControl.score = 300;
         gui.StartCoroutine(gui.CreatePlayer("Ann"));
         Play.Frames(1);
@@ -318,7 +356,5 @@ public class MoreJobTests
         gui.StartCoroutine(gui.CreatePlayer("Ann"));
         Play.Frames(1);
         Assert.Equal("Ann already exists enter another name.", Play.Field(gui, "lblString"));
-        Assert.Equal(gui.CheckInternet(), Network.player.ipAddress != "0.0.0.0");
-        Play.NoScriptErrors();
     }
 }

@@ -33,12 +33,9 @@ public static class Play
         UnityEngine.Random.seed = 7;
         output = new StringWriter();
         Console.SetOut(output);
-        Levels.Register(garage);
-        Engine.RegisterHost(Program.ScoreoidHost, new ScoreoidServer().Handle);
         GameControl.RaceType = race;
         GameControl.PlayerCar = car;
-        Engine.LoadLevel(level);
-        Engine.Frame();
+        Program.Host(garage, level);
     }
 
     public static void Frames(int n)
@@ -67,16 +64,20 @@ public static class Play
     public static object Field(object o, string name) =>
         o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
-    /// <summary>A traffic car cloned from its prefab, as the race's pools are, in the left lane at z.</summary>
+    /// <summary>A traffic car cloned from its prefab, as the race's pools are, in the player's lane at z.</summary>
     public static GameObject Spawn(Transform model, float z)
     {
         var car = (Transform)UnityEngine.Object.Instantiate(model, Vector3.zero, Quaternion.identity);
-        car.position = new Vector3(GameControl.CarPosLeft, GameControl.CarPosY, z);
+        car.position = new Vector3(GameControl.CarPosCenter, GameControl.CarPosY, z);
         return car.gameObject;
     }
 
     public static Collision Hit(Collider self, Collider other) =>
         new Collision { contacts = new[] { new ContactPoint { point = other.transform.position, thisCollider = self, otherCollider = other } } };
+}
 
-    public static void NoScriptErrors() => Assert.Empty(Engine.exceptions);
+/// <summary>Every test fails on a script exception logged while it ran.</summary>
+public abstract class GameTests : IDisposable
+{
+    public void Dispose() => Assert.Empty(Engine.exceptions);
 }

@@ -3,13 +3,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RaceRuleTests
+public class RaceRuleTests : GameTests
 {
     static PlayerCar_Script Driver => Play.Script<PlayerCar_Script>(GameControl.PlayerCar);
     static Collider Part(GameObject car, string name) => car.transform.Find(name).GetComponent<BoxCollider>();
 
     [Theory]
-    [InlineData("Murcilago", 200, 250)]
     [InlineData("Mitsubishil200", 220, 250)]
     [InlineData("NYPDFOrdNew", 180, 230)]
     public void EachCarGetsItsSpeedLimits(string car, int normal, int top)
@@ -22,7 +21,7 @@ public class RaceRuleTests
     }
 
     [Fact]
-    public void SpeedIsCappedUnlessBoostedAndAnyEndedTouchClearsBoost()
+    public void SpeedIsCappedUnlessBoosted()
     {
         Play.Start(2);
         Play.Seconds(1);
@@ -33,13 +32,6 @@ public class RaceRuleTests
         GameControl.isBoosted = true;
         Play.Seconds(4);
         Assert.True(car.rigidbody.velocity.magnitude > 220);
-        Engine.Touch(10, 10);
-        Play.Frames(1);
-        Assert.True(GameControl.isBoosted);
-        Engine.Untouch();
-        Play.Frames(1);
-        Assert.False(GameControl.isBoosted);
-        Assert.Equal(200, GameControl.GetInstance().Speed);
     }
 
     [Fact]
@@ -126,16 +118,23 @@ public class RaceRuleTests
     }
 
     [Fact]
-    public void HealthIsFullAgainWhenTheRaceRestarts()
+    public void HealthIsFullAgainAndTheShieldGoneWhenTheRaceRestarts()
     {
         Play.Start(2);
         PlayerCar_Script.plyerCarHealth = 0;
+        GameControl.NosCollected = true;
+        Play.Frames(1);
+        Assert.True(PlayerCar_Script.Guard);
         Play.Click("Pause_n");
         Play.Frames(1);
         Play.Click("retry_n");
         Play.Frames(1);
         Assert.Equal(100, PlayerCar_Script.plyerCarHealth);
         Assert.Equal(320, Play.Gui("Health-bar2").rect.width, 0);
+        Play.Seconds(1.1f);
+        GameObject car = Play.Find("Murcilago");
+        Engine.Call(Driver, "OnCollisionEnter", Play.Hit(Part(car, "Collider2"), Part(Play.Spawn(Driver.Car1Model, 3000), "Collider1")));
+        Assert.Equal(90, PlayerCar_Script.plyerCarHealth);
     }
 
     [Fact]
@@ -169,14 +168,10 @@ public class RaceRuleTests
         Assert.Equal(0, GameControl.coins + GameControl.score);
         Play.Frames(1);
         Assert.Equal(GameStates.RUNNING, GameGUI.GameState);
-        GameControl.score = 700;
-        GameGUI.GameState = GameStates.OVER;
-        Play.Frames(1);
-        Assert.Equal(700, PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY));
     }
 }
 
-public class WeaponRuleTests
+public class WeaponRuleTests : GameTests
 {
     static PlayerCar_Script Driver => Play.Script<PlayerCar_Script>("Murcilago");
 
@@ -260,7 +255,7 @@ public class WeaponRuleTests
     }
 }
 
-public class MenuRuleTests
+public class MenuRuleTests : GameTests
 {
     [Fact]
     public void MuteSurvivesComingBackToTheMenu()

@@ -1,29 +1,29 @@
 using UnityEngine;
+using System;
 
 /// <summary>
-/// Eases the camera behind and above the player's car and keeps it looking at the car. GameGUI's
+/// Keeps the camera distance behind and height above the player's car, looking at it. GameGUI's
 /// camera button switches height and distance between near (8, 20) and far (18, 30).
 /// </summary>
+[Serializable]
 public class CameraSmoothFollow : MonoBehaviour
 {
   public float height = 8f;
   public float distance = 20f;
-  public float damping = 3f;
   private Transform target;
 
-  public void Start()
+  public virtual void Start()
   {
-    target = GameObject.Find(GameControl.PlayerCar).transform;
+    this.target = GameObject.Find(GameControl.PlayerCar).transform;
   }
 
-  public void LateUpdate()
+  public virtual void LateUpdate()
   {
-    if (!target)
+    if (!this.target)
     {
       return;
     }
-    Vector3 wanted = target.position - (target.forward * distance) + (Vector3.up * height);
-    transform.position = Vector3.Lerp(transform.position, wanted, damping * Time.deltaTime);
-    transform.rotation = Quaternion.LookRotation(target.position - transform.position, Vector3.up);
+    base.transform.position = this.target.position - (this.target.forward * this.distance) + (Vector3.up * this.height);
+    base.transform.rotation = Quaternion.LookRotation(this.target.position - base.transform.position, Vector3.up);
   }
 }

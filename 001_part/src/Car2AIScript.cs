@@ -176,6 +176,8 @@ public class Car2AIScript : MonoBehaviour {
 		enemyHealth = 50;
 		}
 		turned = false;
+		RightTurn = false;
+		LeftTurn = false;
 		SpeedAdded = false;
 		LastNotedTime = Time.time;
 		Indicators = false;
@@ -187,7 +189,7 @@ public class Car2AIScript : MonoBehaviour {
 	}
 	/// <summary>
 	/// Lane Left or heading Right steers right. Everything else steers left, including a Static car
-	/// in the center lane.
+	/// in the center lane. The lane span is measured for the chosen turn.
 	/// </summary>
 	public void OnTriggerEnter(){
 		if(carPosition == CarPosition.Left || carDirection == CarDirection.Right)
@@ -196,8 +198,7 @@ public class Car2AIScript : MonoBehaviour {
 			LeftTurn = true;
 		else
 			LeftTurn = true;
-		
-		
+		FindVehicleDistance(RightTurn ? CarDirection.Right : CarDirection.Left);
 	}
 	
 	 /// <summary>

@@ -62,6 +62,8 @@ public class CarAIScript : MonoBehaviour
 		LastNotedTime = Time.time;
 
 		GUIScript = (GameGUI) GameObject.Find("Controller").GetComponent("GameGUI");
+
+		setPosition(carPosition);
 	}
 
 	public virtual void Update()

@@ -516,7 +516,9 @@ public class GameGUI : MonoBehaviour
       XmlDocument document = new XmlDocument();
       document.XmlResolver = null;
       document.LoadXml(www.text);
-      // Throws if the response has no player or score element, such as an empty board.
+      // An empty board holds no score: nothing is stored.
+      if (document.GetElementsByTagName("score").Count == 0)
+        yield break;
       string bestPlayer = document.GetElementsByTagName("player")[0].Attributes.GetNamedItem("username").Value;
       int bestScore = int.Parse(document.GetElementsByTagName("score")[0].Attributes.GetNamedItem("score").Value);
       PlayerPrefs.SetString(GameControl.GAME_BESTSCORED_PLAYER_KEY, bestPlayer);

@@ -213,16 +213,9 @@ public class GarageCarSelectScript : MonoBehaviour {
 					
 					CarName="Murcilago";
 					
-					if(CoinsCollected>=Mitsubishil200Coins)
-					{
-						isLocked=false;
-						CarStatus="Top Speed 280 km/h";
-					}
-					else
-					{
-						isLocked=true;
-						CarStatus="Get "+Murcilago;
-					}
+					// Murcilago is the free car.
+					isLocked=false;
+					CarStatus="Top Speed 280 km/h";
 				}
 				
 			}
@@ -283,17 +276,7 @@ public class GarageCarSelectScript : MonoBehaviour {
 					SelectedCar=GameObject.Find(GameControl.PlayerCar).transform;					
 					CarName="Murcilago";
 					CarStatus="Top Speed 320 km/h";
-					
-					if(CoinsCollected>=MurcilagoCoins)
-					{
-						isLocked=false;
-						CarStatus="Top Speed 320 km/h";
-					}
-					else
-					{
-						isLocked=true;
-						CarStatus="Get "+MurcilagoCoins;
-					}
+					isLocked=false;
 					
 				}
 				

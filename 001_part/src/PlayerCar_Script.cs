@@ -210,6 +210,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         time = timeMax;
         plyerCarHealth = 100;
+        Guard = false;
         NosBoostTm = transform.Find("NosBoost");
         NosBoostTm.active = false;
         //..:: Setting Game Speed limits ::..

@@ -200,6 +200,8 @@ public Vector3 screenPos;
 		}
 		
 		turned = false;
+		RightTurn = false;
+		LeftTurn = false;
 		
 		SpeedAdded = false;
 		
@@ -232,6 +234,7 @@ public Vector3 screenPos;
 		else{
 			LeftTurn = true;
 		}
+		FindVehicleDistance(RightTurn ? CarDirection.Right : CarDirection.Left);
 	}
 	
 	private Transform TmRightIndicator, TmLeftIndicator;

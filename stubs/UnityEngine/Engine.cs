@@ -39,8 +39,6 @@ namespace UnityEngine
         public static void RegisterHost(string host, Func<string, IDictionary<string, string>, string> handler) =>
             WWW.handlers[host] = handler;
 
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-
         /// <summary>Loads a level now: every scene object goes, then the level's builder runs.</summary>
         public static void LoadLevel(int index)
         {
@@ -298,7 +296,7 @@ namespace UnityEngine
             bool engineType = from.GetType().Assembly == typeof(Engine).Assembly;
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (engineType || f.IsPublic) && !f.IsDefined(typeof(CompilerGeneratedAttribute)))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && (engineType || f.IsPublic) && !f.IsDefined(typeof(CompilerGeneratedAttribute)))
                         f.SetValue(to, Remap(f.GetValue(from)));
         }
 

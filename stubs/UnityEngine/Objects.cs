@@ -126,9 +126,7 @@ namespace UnityEngine
         public Vector3 right => rotation * new Vector3(1, 0, 0);
 
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles, Space.Self);
-        public void Rotate(Vector3 eulerAngles, Space relativeTo) =>
-            rotation = relativeTo == Space.Self ? rotation * Quaternion.Euler(eulerAngles) : Quaternion.Euler(eulerAngles) * rotation;
+        public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self) => rotation = rotation * Quaternion.Euler(eulerAngles);
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;

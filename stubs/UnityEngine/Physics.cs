@@ -101,7 +101,6 @@ namespace UnityEngine
                 return false;
             Rigidbody body = attachedRigidbody;
             hit.point = ground.point;
-            hit.collider = ground.collider;
             hit.sidewaysSlip = body ? Vector3.Dot(body.velocity, transform.right) : 0;
             return true;
         }
@@ -110,7 +109,6 @@ namespace UnityEngine
     public struct WheelHit
     {
         public Vector3 point;
-        public Collider collider;
         public float sidewaysSlip;
     }
 
@@ -150,7 +148,8 @@ namespace UnityEngine
                 if (body.gameObject.activeInHierarchy && !body.destroyed) body.Step(dt, wheels[body].ToArray());
             BoxCollider[] boxes = Active<BoxCollider>();
             Rigidbody[] bodies = boxes.Select(b => b.attachedRigidbody).ToArray();
-            var bounds = boxes.Select((b, i) => Swept(b, bodies[i])).ToArray();
+            var bounds = boxes.Select(b => b.Bounds()).ToArray();
+            Vector3[] moved = bodies.Select(r => r?.moved ?? Vector3.zero).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             var messages = new List<(GameObject to, string message, object arg)>();
             for (int i = 0; i < boxes.Length; i++)
@@ -158,7 +157,9 @@ namespace UnityEngine
                 {
                     BoxCollider a = boxes[i], b = boxes[j];
                     Rigidbody ra = bodies[i], rb = bodies[j];
-                    if ((ra == null && rb == null) || ra == rb || !Overlap(bounds[i], bounds[j])) continue;
+                    if ((ra == null && rb == null) || ra == rb) continue;
+                    var swept = Swept(bounds[i], moved[i] - moved[j]);
+                    if (!Overlap(swept, bounds[j])) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger)
@@ -168,7 +169,7 @@ namespace UnityEngine
                     }
                     else if ((ra && !ra.isKinematic) || (rb && !rb.isKinematic))
                     {
-                        Vector3 point = (Max(bounds[i].min, bounds[j].min) + Min(bounds[i].max, bounds[j].max)) / 2f;
+                        Vector3 point = (Max(swept.min, bounds[j].min) + Min(swept.max, bounds[j].max)) / 2f;
                         messages.Add((Target(a), "OnCollisionEnter", Contact(a, b, point)));
                         messages.Add((Target(b), "OnCollisionEnter", Contact(b, a, point)));
                     }
@@ -184,13 +185,12 @@ namespace UnityEngine
         /// <summary>The object holding the body, else the collider's own object.</summary>
         static GameObject Target(Collider c) => c.attachedRigidbody?.gameObject ?? c.gameObject;
 
-        /// <summary>A moving body's box stretched back over this step, so fast bullets still hit.</summary>
-        static (Vector3 min, Vector3 max) Swept(BoxCollider box, Rigidbody body)
-        {
-            var (min, max) = box.Bounds();
-            Vector3 back = body?.moved ?? Vector3.zero;
-            return (Min(min, min - back), Max(max, max - back));
-        }
+        /// <summary>
+        /// A box stretched back over its motion relative to the other body this step, so fast
+        /// bullets still hit and bodies moving together do not meet.
+        /// </summary>
+        static (Vector3 min, Vector3 max) Swept((Vector3 min, Vector3 max) box, Vector3 back) =>
+            (Min(box.min, box.min - back), Max(box.max, box.max - back));
 
         static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b) =>
             a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;

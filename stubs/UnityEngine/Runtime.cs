@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             if (loaded.TryGetValue(path, out Texture2D t)) return t;
             if (root == null || !File.Exists(Path.Combine(root, path + ".png"))) return null;
-            return loaded[path] = new Texture2D(1, 1) { name = Path.GetFileName(path) };
+            return loaded[path] = new Texture2D { name = Path.GetFileName(path) };
         }
     }
 
@@ -90,7 +90,6 @@ namespace UnityEngine
     {
         string[] clips = new string[0];
         [NonSerialized] List<AnimationState> states;
-        internal string playing;
 
         List<AnimationState> States => states ??= clips.Select(n => new AnimationState { name = n }).ToList();
 
@@ -107,7 +106,6 @@ namespace UnityEngine
                 Debug.Log($"The animation state {animation} could not be played because it couldn't be found!");
                 return false;
             }
-            playing = animation;
             return true;
         }
 
@@ -124,9 +122,7 @@ namespace UnityEngine
         public float fieldOfView = 60;
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
-        [Obsolete("Use Camera.main")]
-        public static Camera mainCamera => main;
-        public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
+        public static Camera mainCamera => Engine.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
 
         /// <summary>A pinhole projection from the camera's transform; screen y counts up from the bottom.</summary>
@@ -182,7 +178,6 @@ namespace UnityEngine
 
         public string text { get; } = "";
         public string error { get; }
-        public bool isDone => true;
 
         public WWW(string url, WWWForm form)
         {
