@@ -187,13 +187,16 @@ namespace UnityEngine
         /// <summary>OnDisable for the scripts of an object going inactive; their coroutines stop.</summary>
         static void Sleep(GameObject go)
         {
-            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
-            {
-                routines.RemoveAll(c => c.owner == b);
-                if (b.enableSent) { b.enableSent = false; Call(b, "OnDisable"); }
-            }
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray()) Disable(b);
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) Sleep(child.gameObject);
+        }
+
+        /// <summary>A script's coroutines stop, and it gets OnDisable if it had OnEnable.</summary>
+        static void Disable(MonoBehaviour b)
+        {
+            routines.RemoveAll(c => c.owner == b);
+            if (b.enableSent) { b.enableSent = false; Call(b, "OnDisable"); }
         }
 
         internal static void SetActive(GameObject go, bool value)
@@ -216,11 +219,7 @@ namespace UnityEngine
             if (!o) return;
             if (o is Component c)
             {
-                if (c is MonoBehaviour b)
-                {
-                    routines.RemoveAll(r => r.owner == b);
-                    if (b.enableSent) { b.enableSent = false; Call(b, "OnDisable"); }
-                }
+                if (c is MonoBehaviour b) Disable(b);
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
                 return;
