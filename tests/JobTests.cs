@@ -31,7 +31,7 @@ public class JobTests : GameTests
     }
 
     [Fact]
-    public void GarageCyclesCarsBothWaysLocksDearCarsAndStartsTheRace()
+    public void GarageCyclesCarsBothWaysLocksDearCarsUntilTheBestScoreBuysThemAndStartsTheRace()
     {
         Play.Start(1);
         Assert.Contains("Murcilago", Play.Labels);
@@ -58,6 +58,26 @@ public class JobTests : GameTests
         Assert.False(Play.Shows("Lock"));
         Play.Click("play_n");
         Assert.Equal(2, Application.loadedLevel);
+        Play.Frames(1);
+        GameControl.score = 2500;
+        GameControl.GetInstance().isCrashed = true;
+        Play.Frames(2);
+        Play.Click("home_n");
+        Play.Frames(1);
+        Play.Click("Play_n");
+        Play.Frames(1);
+        Assert.Equal(2500, PlayerPrefs.GetInt(GameControl.BEST_SCORE_KEY));
+        Play.Click("NextOff");
+        Play.Frames(1);
+        Assert.False(Play.Shows("Lock"));
+        Play.Click("NextOff");
+        Play.Frames(1);
+        Assert.True(Play.Shows("Lock"));
+        Assert.False(Play.Shows("play_n"));
+        Play.Click("PrevOff");
+        Play.Frames(1);
+        Play.Click("play_n");
+        Assert.NotNull(Play.Find("Mitsubishil200"));
     }
 
     [Fact]

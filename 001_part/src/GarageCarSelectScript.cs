@@ -46,10 +46,6 @@ public class GarageCarSelectScript : MonoBehaviour {
 	
 	public void    Awake () {
 		
-		// Awake runs before Start. Start therefore finds FIRST_START_KEY unset and always takes
-		// the first-start branch.
-		PlayerPrefs.DeleteAll();
-		
 		PlayerPrefs.Save();
 		
 		

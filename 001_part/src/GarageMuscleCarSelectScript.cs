@@ -45,10 +45,6 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 	
 	public void    Awake () {
 		
-		// Runs before Start, so Start always finds FIRST_START_KEY unset and takes the first-start
-		// branch.
-		PlayerPrefs.DeleteAll();
-		
 		PlayerPrefs.Save();
 		
 		

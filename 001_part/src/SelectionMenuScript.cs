@@ -28,9 +28,6 @@ public class SelectionMenuScript : MonoBehaviour {
 	bool raceselection = false;
 
 	void Awake(){
-		// Awake runs before Start, so every PlayerPrefs value Start reads has just been cleared
-		// here.
-		PlayerPrefs.DeleteAll ();
 		PlayerPrefs.Save ();
 	}
 
