@@ -81,23 +81,36 @@ public class JobTests : GameTests
     }
 
     [Fact]
-    public void MuscleCarGarageGoesToMitsubishiAndMuscleCarLockedAndBack()
+    public void MuscleCarGarageCyclesBothWaysLocksTheMuscleCarAndKeepsTheCarAndBestScoreOnReturn()
     {
         Play.Start(1, "GarageMuscleCarSelectScript");
-        Play.Click("NextOff");
-        Play.Click("PrevOff");
-        Assert.Equal("Mitsubishil200", GameControl.PlayerCar);
-        Play.Click("NextOff");
+        string[] cars = { "Murcilago", "Mitsubishil200", "MuscleCar" };
+        foreach (var (button, car) in new[] { ("NextOff", "Mitsubishil200"), ("NextOff", "MuscleCar"), ("NextOff", "Murcilago"),
+            ("PrevOff", "MuscleCar"), ("PrevOff", "Mitsubishil200"), ("PrevOff", "Murcilago"), ("PrevOff", "MuscleCar") })
+        {
+            Play.Click(button);
+            Assert.Equal(car, GameControl.PlayerCar);
+            Assert.NotNull(Play.Find(car));
+            Assert.Equal(1, cars.Count(n => Play.Find(n)));
+        }
         Play.Frames(1);
-        Assert.Equal("MuscleCar", GameControl.PlayerCar);
         Assert.True(Play.Shows("Lock"));
         Assert.False(Play.Shows("play_n"));
+        PlayerPrefs.SetInt(GameControl.BEST_SCORE_KEY, 2500);
         Play.Click("Back_n");
         Assert.Equal(0, Application.loadedLevel);
+        Play.Frames(1);
+        Play.Click("Play_n");
+        Play.Frames(1);
+        Assert.Equal(new[] { "MuscleCar" }, cars.Where(n => Play.Find(n)));
+        Play.Click("PrevOff");
+        Play.Frames(1);
+        Assert.False(Play.Shows("Lock"));
+        Assert.True(Play.Shows("play_n"));
     }
 
     [Fact]
-    public void SelectionMenuLocksMurcilagoButStartsWithNypd()
+    public void SelectionMenuStartsWithNypdAndLocksMurcilagoUntilTheKeptBestScoreBuysIt()
     {
         Play.Start(1, "SelectionMenuScript");
         Play.Frames(1);
@@ -116,6 +129,13 @@ public class JobTests : GameTests
         Play.Click("Play_n");
         Assert.Equal(2, Application.loadedLevel);
         Assert.NotNull(Play.Find("NYPD"));
+        PlayerPrefs.SetInt(GameControl.BEST_SCORE_KEY, 5000);
+        Application.LoadLevel(1);
+        Play.Frames(2);
+        Play.Click("NextOff");
+        Play.Frames(1);
+        Assert.Equal("Murcilago", GameControl.PlayerCar);
+        Assert.True(Play.Shows("Play_n"));
     }
 
     [Fact]

@@ -83,6 +83,11 @@ public class RaceRuleTests : GameTests
         Play.Start(2);
         Play.Seconds(1);
         GameObject car = Play.Find("Murcilago");
+        var held = (GameObject)Object.Instantiate(Driver.RocketLauncherPrefab, new Vector3(0, -50, 0), Quaternion.identity);
+        ContactPoint contact = Play.Hit(car.GetComponent<Collider>(), held.GetComponent<Collider>()).contacts[0];
+        Engine.Call(Driver, "OnCollisionEnter", new Collision { contacts = new[] { contact, contact } });
+        Assert.Equal(50, PlayerCar_Script.plyerCarHealth);
+        PlayerCar_Script.plyerCarHealth = 100;
         for (int rocket = 1; rocket <= 2; rocket++)
         {
             Object.Instantiate(Driver.RocketLauncherPrefab, car.transform.position + new Vector3(0, 1, 60), Quaternion.Euler(0, 180, 0));
@@ -177,6 +182,15 @@ public class WeaponRuleTests : GameTests
 
     static T Spawn<T>(Transform model, float z) where T : Component => Play.Spawn(model, z).GetComponent<T>();
 
+    const float FullBar = 1280 * 50 / 750f;
+
+    /// <summary>The width of the health-left bar the traffic car drew last frame.</summary>
+    static float Bar(Component car)
+    {
+        var at = (Vector3)Play.Field(car, "screenPos");
+        return Engine.gui.Single(e => e.texture == "Health-bar2" && e.rect.x == at.x && e.rect.y == Screen.height - at.y).rect.width;
+    }
+
     static void Shoot(Component car, string tag, int times)
     {
         GameObject shot = Object.Instantiate(tag == "Bullet" ? Driver.BulletPrefab : Driver.RocketLauncherPrefab, new Vector3(0, -50, 0), Quaternion.identity) as GameObject;
@@ -192,12 +206,16 @@ public class WeaponRuleTests : GameTests
     {
         Play.Start(2);
         var car2 = Spawn<Car2AIScript>(Driver.Car2Model, 3000);
+        var car1 = Spawn<Car1AIScript>(Driver.Car1Model, 3500);
+        Play.Frames(1);
+        Assert.Equal(FullBar, Bar(car2), 2);
+        Assert.Equal(FullBar, Bar(car1), 2);
         Shoot(car2, "Bullet", 50);
         Assert.True(car2.gameObject.activeSelf);
         Shoot(car2, "Bullet", 1);
         Assert.False(car2.gameObject.activeSelf);
         Assert.Equal(150, GameControl.score);
-        Shoot(Spawn<Car1AIScript>(Driver.Car1Model, 3000), "Bullet", 51);
+        Shoot(car1, "Bullet", 51);
         Assert.Equal(150 + 458, GameControl.score);
         var truck = Spawn<TruckAIScript>(Driver.TruckModel, 3000);
         Shoot(truck, "Rocket", 2);
@@ -208,6 +226,9 @@ public class WeaponRuleTests : GameTests
         Assert.Equal(50, truck.enemyHealth);
         Shoot(truck, "Rocket", 1);
         Assert.Equal(4, GameControl.destroyedCars);
+        car2.setPosition(CarDirection.Normal, CarPosition.Center);
+        Play.Frames(1);
+        Assert.Equal(FullBar, Bar(car2), 2);
     }
 
     [Fact]

@@ -87,6 +87,7 @@ public class Car1AIScript : MonoBehaviour
 		Exploded = false;
 		// 50/750 gives about 0.067, so the full bar spans some 6.7% of screen width.
 		totalHealthBarWidth = enemyHealth / enemyHealthPercnt;
+		healthBarCalc = totalHealthBarWidth;
 	}
 
 	public virtual void Update () //Update is called once per frame
@@ -94,9 +95,9 @@ public class Car1AIScript : MonoBehaviour
 		//Indiactor work
 		float difference = Time.time - LastNotedTime;
 		difference = Mathf.Round(difference*10)/10;
-		// Elapsed time is rounded to tenths, so any frame from 0.45 to 0.55 s after the last
-		// toggle flips the indicators, about twice a second.
-		if(difference == 0.5f)
+		// Elapsed time is rounded to tenths, so the first frame from 0.45 s after the last toggle
+		// flips the indicators, about twice a second, even after a slow frame.
+		if(difference >= 0.5f)
 		{
 			//update
 			LastNotedTime = Time.time;
@@ -194,6 +195,7 @@ public class Car1AIScript : MonoBehaviour
 			mTransform.gameObject.SetActive(true);
 			Exploded = false;
 			enemyHealth = 50;
+			healthBarCalc = totalHealthBarWidth;
 		}
 		turned = false;
 		SpeedAdded = false;
@@ -380,8 +382,8 @@ public class Car1AIScript : MonoBehaviour
 	
 	public virtual void OnGUI ()
 	{
-		// Screen y counts from the bottom and GUI y from the top, hence the flip. The second bar
-		// is drawn over the first and stays zero wide until a bullet hits.
+		// Screen y counts from the bottom and GUI y from the top, hence the flip. The second bar,
+		// the health left, is drawn over the first and starts as wide.
 		GUI.DrawTexture(new Rect(screenPos.x, Screen.height - screenPos.y, Screen.width*totalHealthBarWidth, Screen.height*0.01f), enemyHealthBarFull);
 		GUI.DrawTexture(new Rect(screenPos.x, Screen.height - screenPos.y, Screen.width*healthBarCalc, Screen.height*0.01f), enemyHealthBarEmpty);
 		
@@ -389,8 +391,8 @@ public class Car1AIScript : MonoBehaviour
 	
 	public virtual void FireRocket ()
 	{
-		// Aims from the car at the player, with world forward as the up hint.
-		Quaternion direction = Quaternion.LookRotation(PlayerCar.transform.position -mTransform.position, Vector3.forward);
+		// Aims from the car at the player, with world up as the up hint.
+		Quaternion direction = Quaternion.LookRotation(PlayerCar.transform.position -mTransform.position, Vector3.up);
 		
 		Instantiate(RocketLauncherPrefab, rocketLauncherPosition.position, direction);		
 	}

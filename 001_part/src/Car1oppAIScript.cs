@@ -70,11 +70,11 @@ public class Car1oppAIScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		// The blink toggles only on a frame whose elapsed time rounds to 0.5 s, about 0.45 to 0.55
-		// s. For example, 0.47 gives 4.7, which rounds to 5, then 0.5.
+		// The blink toggles on the first frame whose elapsed time rounds to 0.5 s or more, from
+		// about 0.45 s. For example, 0.47 gives 4.7, which rounds to 5, then 0.5.
 		float value = Time.time - LastNotedTime;
 		value = Mathf.Round(value*10)/10;
-		if(value == 0.5f){
+		if(value >= 0.5f){
 			LastNotedTime = Time.time;
 			
 			// Static cars flash both lamps. A turning car lights its own side only after turned is

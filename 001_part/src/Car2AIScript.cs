@@ -93,16 +93,16 @@ public class Car2AIScript : MonoBehaviour {
 		enemyHealthBarEmpty = Resources.Load("Health-bar2") as Texture2D; 
 		enemyHealthBarFull = Resources.Load("Health-bar-e") as Texture2D; 
 		totalHealthBarWidth = (enemyHealth/enemyHealthPercnt);
+		healthBarCalc = totalHealthBarWidth;
 
 	}
 	
 	// Update is called once per frame
 	public void Update () {
-		// Toggles only when elapsed time rounds to 0.5 s, i.e. on a frame between about 0.45 and
-		// 0.55 s.
+		// Toggles on the first frame whose elapsed time rounds to 0.5 s or more, from about 0.45 s.
 		float value = Time.time - LastNotedTime;
 		value = Mathf.Round(value*10)/10;
-		if(value == 0.5f){
+		if(value >= 0.5f){
 			LastNotedTime = Time.time;
 			
 			if(Indicators){
@@ -174,6 +174,7 @@ public class Car2AIScript : MonoBehaviour {
 		mTransform.gameObject.SetActive(true);
 		Exploded = false;
 		enemyHealth = 50;
+		healthBarCalc = totalHealthBarWidth;
 		}
 		turned = false;
 		RightTurn = false;
@@ -347,8 +348,8 @@ public class Car2AIScript : MonoBehaviour {
 
 	public void OnGUI() {
 
-		// GUI y grows downward, hence Screen.height minus screen y. healthBarCalc stays 0 until
-		// the first bullet hit, so until then only the first texture shows.
+		// GUI y grows downward, hence Screen.height minus screen y. The second texture, the health
+		// left, starts as wide as the first.
 		GUI.DrawTexture(new Rect(screenPos.x, (Screen.height - screenPos.y), Screen.width * totalHealthBarWidth , Screen.height* 0.01f), enemyHealthBarFull); 
 		GUI.DrawTexture(new Rect(screenPos.x, (Screen.height - screenPos.y), Screen.width * healthBarCalc , Screen.height* 0.01f), enemyHealthBarEmpty); 				
 	}

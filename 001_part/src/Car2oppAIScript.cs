@@ -68,11 +68,11 @@ public class Car2oppAIScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		// Toggles on a frame whose elapsed time rounds to 0.5 s. For example, 0.53 gives 5.3,
-		// which rounds to 5.
+		// Toggles on the first frame whose elapsed time rounds to 0.5 s or more. For example, 0.53
+		// gives 5.3, which rounds to 5.
 		float value = Time.time - LastNotedTime;
 		value = Mathf.Round(value*10)/10;
-		if(value == 0.5f){
+		if(value >= 0.5f){
 			LastNotedTime = Time.time;
 			
 			if(Indicators){

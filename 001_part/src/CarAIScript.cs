@@ -69,11 +69,11 @@ public class CarAIScript : MonoBehaviour
 	public virtual void Update()
 	{
 		float NoticeDiff = Time.time - LastNotedTime;
-		// Rounds the elapsed time to tenths so the exact test against 0.5 can match: 0.46 s rounds
-		// to 0.5.
+		// Rounds the elapsed time to tenths, so the test against 0.5 first holds from 0.45 s: 0.46 s
+		// rounds to 0.5.
 		NoticeDiff = Mathf.Round(NoticeDiff * 10)/10;
 
-		if(NoticeDiff == 0.5f)
+		if(NoticeDiff >= 0.5f)
 		{
 			LastNotedTime = Time.time;
 

@@ -208,8 +208,11 @@ public class GameGUI : MonoBehaviour
       GameControl.life = 3;
     }
     this.CrashTimeNoted = true;
-    // Audio is paused one second later, so crash sounds can still be heard.
-    yield return new WaitForSeconds(1f);
+    // Audio is paused one second later, so crash sounds can still be heard. The wait is in real
+    // time, since the game-over screen stops scaled time.
+    float pauseTime = Time.realtimeSinceStartup + 1f;
+    while (Time.realtimeSinceStartup < pauseTime)
+      yield return null;
     AudioListener.pause = true;
   }
 

@@ -238,7 +238,7 @@ public class GarageCarSelectScript : MonoBehaviour {
 					else
 					{
 						isLocked=true;
-						CarStatus="Get "+MitsubishiL200;
+						CarStatus="Get "+Mitsubishil200Coins;
 					}
 					
 				}
@@ -252,7 +252,7 @@ public class GarageCarSelectScript : MonoBehaviour {
 					
 					CarName="NYPDFOrdNew";
 				
-					if(CoinsCollected>=MurcilagoCoins)
+					if(CoinsCollected>=NYPDFOrdNewCoins)
 					{
 						isLocked=false;
 						CarStatus="Top Speed 300 km/h";
@@ -309,8 +309,9 @@ public class GarageCarSelectScript : MonoBehaviour {
 			if(isLocked)
 			{
 				
-				// The lock icon is 0.25w square. On 1280x720 it sits at (454.4, 176), size 320.
-				GUI.DrawTexture(new Rect(w*0.5f-0.29f*w*0.5f,h*0.6f-0.4f*w*0.5f,0.25f*w,0.25f*w),LockedTex);
+				// The lock icon is 0.25w square, centred on (0.5w, 0.6h). On 1280x720 it sits at (480,
+				// 272), size 320.
+				GUI.DrawTexture(new Rect(w*0.5f-0.25f*w*0.5f,h*0.6f-0.25f*w*0.5f,0.25f*w,0.25f*w),LockedTex);
 		
 			}
 			

@@ -107,7 +107,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 			NYPD.SetActive(false);
 			
 		}
-		if(GameControl.PlayerCar=="NYPD")
+		if(GameControl.PlayerCar=="MuscleCar")
 		{
 			Murcilago.SetActive(false);
 			MitsubishiL200.SetActive(false);
@@ -150,12 +150,13 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 			
 			
 			
-			// Prev only reacts to SportCarCC_ME_R4, Mitsubishil200 and NYPD. Any other PlayerCar
-			// value leaves the selection unchanged.
+			// Prev steps PlayerCar Murcilago -> MuscleCar -> Mitsubishil200 -> Murcilago. Each branch
+			// hides the car it leaves and shows the one it goes to.
 			if(GUI.Button(new Rect(0.005f*w, 0.4f*h, 0.1f*w, 0.11f*w),"",PrevBtnStyle)){		
 				
-				if(GameControl.PlayerCar=="SportCarCC_ME_R4")
+				if(GameControl.PlayerCar=="Murcilago")
 				{					
+					Murcilago.SetActive(false);
 					NYPD.SetActive(true);
 					GameControl.PlayerCar="MuscleCar";
 					// The name passed to Find must be an active scene object, or .transform
@@ -176,7 +177,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 					}
 					
 				}
-				else if(GameControl.PlayerCar=="Mitsubishil200")
+				else if(GameControl.PlayerCar=="MuscleCar")
 				{
 					NYPD.SetActive(false);
 					MitsubishiL200.SetActive(true);
@@ -199,7 +200,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 					}
 				
 				}
-				else if(GameControl.PlayerCar=="NYPD")
+				else if(GameControl.PlayerCar=="Mitsubishil200")
 				{
 					// Murcilago is marked unlocked without a coin check.
 					isLocked=false;
@@ -215,8 +216,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 				
 			}
 			
-			// Next steps PlayerCar Murcilago -> Mitsubishil200 -> MuscleCar, and NYPD ->
-			// Murcilago. No branch handles MuscleCar, so from there Next does nothing.
+			// Next steps PlayerCar Murcilago -> Mitsubishil200 -> MuscleCar -> Murcilago.
 			if(GUI.Button(new Rect(w-0.1f*w-0.01f*w, 0.4f*h, 0.1f*w, 0.11f*w),"",NextBtnStyle)){		
 				
 				if(GameControl.PlayerCar=="Murcilago"){
@@ -238,7 +238,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 					else
 					{
 						isLocked=true;
-						CarStatus="Get "+MitsubishiL200;
+						CarStatus="Get "+Mitsubishil200Coins;
 					}
 					
 				}
@@ -252,7 +252,7 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 					
 					CarName="MuscleCar";
 				
-					if(CoinsCollected>=MurcilagoCoins)
+					if(CoinsCollected>=MuscleCarCoins)
 					{
 						isLocked=false;
 						CarStatus="Top Speed 300 km/h";
@@ -260,15 +260,15 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 					else
 					{
 						isLocked=true;
-						CarStatus="Get "+MurcilagoCoins;
+						CarStatus="Get "+MuscleCarCoins;
 					}
 					
 				}
-				else if(GameControl.PlayerCar=="NYPD")
+				else if(GameControl.PlayerCar=="MuscleCar")
 				{
 					// Murcilago is shown unlocked with no coin comparison.
 					isLocked=false;
-					
+					NYPD.SetActive(false);
 					Murcilago.SetActive(true);					
 					GameControl.PlayerCar="Murcilago";
 					SelectedCar=GameObject.Find(GameControl.PlayerCar).transform;					
@@ -310,9 +310,9 @@ public class GarageMuscleCarSelectScript : MonoBehaviour {
 			if(isLocked)
 			{
 				
-				// The lock is centred from 0.29w but drawn 0.25w wide. On 1280x720 it sits at
-				// (454.4, 176), 320 px square.
-				GUI.DrawTexture(new Rect(w*0.5f-0.29f*w*0.5f,h*0.6f-0.4f*w*0.5f,0.25f*w,0.25f*w),LockedTex);
+				// The lock is 0.25w square, centred on (0.5w, 0.6h). On 1280x720 it sits at (480,
+				// 272), 320 px square.
+				GUI.DrawTexture(new Rect(w*0.5f-0.25f*w*0.5f,h*0.6f-0.25f*w*0.5f,0.25f*w,0.25f*w),LockedTex);
 		
 			}
 			

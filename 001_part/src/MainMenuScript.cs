@@ -74,11 +74,11 @@ public class MainMenuScript : MonoBehaviour {
 
 		yesbtnStyle.normal.background = (Texture2D)(Resources.Load("Main Menu/yes_n") as Texture);
 		yesbtnStyle.hover.background = (Texture2D)(Resources.Load("Main Menu/yes__h") as Texture);
-		yesbtnStyle.hover.background = (Texture2D)(Resources.Load("Main Menu/yes__h") as Texture);
+		yesbtnStyle.active.background = (Texture2D)(Resources.Load("Main Menu/yes__h") as Texture);
 		
 		NobtnStyle.normal.background = (Texture2D)(Resources.Load("Main Menu/no_n") as Texture);
 		NobtnStyle.hover.background = (Texture2D)(Resources.Load("Main Menu/no_h") as Texture);
-		NobtnStyle.hover.background = (Texture2D)(Resources.Load("Main Menu/no_h") as Texture);
+		NobtnStyle.active.background = (Texture2D)(Resources.Load("Main Menu/no_h") as Texture);
 		
 		SoundBtnStyle.normal.background = (Texture2D)(Resources.Load("Sound_on") as Texture);
 		
@@ -120,6 +120,8 @@ public class MainMenuScript : MonoBehaviour {
 		
 		
 		
+		// While the exit dialog is open, the menu's controls under it take no click.
+		GUI.enabled = !ISExit;
 		// GUI.Toggle returns the new state on each OnGUI call. The branch below rewrites the style
 		// and VolumeOn every time, so GameControl always mirrors the toggle while this menu is
 		// shown.
@@ -176,7 +178,7 @@ GUI.color = newColor;
 		// sets ISExit, and only the No button clears it.
 		if(ISExit)
 		{
-			
+			GUI.enabled = true;
 			GUI.DrawTexture(ExitbgRect.rect,Exitbgtex);
 			
 			if(GUI.Button(new Rect(0.37f*w,0.35f*h,0.25f*w,0.13f*h),"",yesbtnStyle))

@@ -602,6 +602,8 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual IEnumerator OnCollisionEnter(Collision collision)
     {
+        // One collision is one rocket hit, however many of its contacts report the rocket.
+        bool rocketHit = false;
         foreach (ContactPoint var_ContactPoint in collision.contacts)
         {
             if (!Guard)
@@ -639,8 +641,9 @@ public class PlayerCar_Script : MonoBehaviour
             if (var_ContactPoint.thisCollider.name.Equals("Collider2"))
                 dest = true;
 
-            if (var_ContactPoint.otherCollider.tag.Equals("RocketLauncherRPG"))
+            if (!rocketHit && var_ContactPoint.otherCollider.tag.Equals("RocketLauncherRPG"))
             {
+                rocketHit = true;
 
                 // Rocket hits skip the shield and cooldown checks. Two hits take health from 100
                 // to 0.
@@ -653,7 +656,7 @@ public class PlayerCar_Script : MonoBehaviour
                     if (!Exploded)
                     {
                         // Exploded makes the freeze and the clamp to zero happen once, even if
-                        // several contacts report a rocket.
+                        // more rockets hit.
                         rigidbody.constraints = RigidbodyConstraints.FreezeAll;
                         Exploded = true;
                         plyerCarHealth = 0;
@@ -777,43 +780,43 @@ public class PlayerCar_Script : MonoBehaviour
                 {
                     case 1:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Normal, CarPosition.Center);
                         break;
 
                     case 2:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Right, CarPosition.Center);
                         break;
 
                     case 3:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosCenter, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Left, CarPosition.Center);
                         break;
 
                     case 4:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosLeft, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosLeft, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Right, CarPosition.Left);
                         break;
 
                     case 5:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosLeft, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosLeft, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Normal, CarPosition.Left);
                         break;
 
                     case 6:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosRight, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosRight, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Left, CarPosition.Right);
                         break;
 
                     case 7:
 
-                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosRight, CarPosY, TrafficVehiclePos);
+                        TruckInstances[truckCount].transform.position = new Vector3(TruckPosRight, TruckPosY, TrafficVehiclePos);
                         TruckInstanceScripts[truckCount].setPosition(CarDirection.Normal, CarPosition.Right);
                         break;
                 }

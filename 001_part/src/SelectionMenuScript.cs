@@ -166,7 +166,7 @@ public class SelectionMenuScript : MonoBehaviour {
 						CarStatus = "Top Speed 280 km/h";
 					} else {
 						isLocked = true;
-						CarStatus = "Get " + MitsubishiL200;
+						CarStatus = "Get " + Mitsubishil200Coins;
 					}
 				} else {
 					if (GameControl.PlayerCar == "NYPD") {
@@ -176,7 +176,7 @@ public class SelectionMenuScript : MonoBehaviour {
 						GameControl.PlayerCar = "Murcilago";
 						SelectedCar = GameObject.Find (GameControl.PlayerCar).transform;
 						CarName = "Murcilago";
-						CarStatus = "Top Speed 320 km/h";
+						CarStatus = "Top Speed 260 km/h";
 					}
 				}
 			}
@@ -210,7 +210,7 @@ public class SelectionMenuScript : MonoBehaviour {
 			GUI.EndGroup ();
 
 			if (isLocked) {
-				GUI.DrawTexture (new Rect ((w * 0.5f) - (0.29f * w * 0.5f), (h * 0.6f) - (0.4f * w * 0.5f), 0.25f * w, 0.25f * w), LockedTex);
+				GUI.DrawTexture (new Rect ((w * 0.5f) - (0.25f * w * 0.5f), (h * 0.6f) - (0.25f * w * 0.5f), 0.25f * w, 0.25f * w), LockedTex);
 			}
 
 		

@@ -106,7 +106,7 @@ public Vector3 screenPos;
 		float NoticeDiff = Time.time - LastNotedTime;
 		NoticeDiff = Mathf.Round(NoticeDiff * 10)/10;
 		
-		if(NoticeDiff == 0.5f)
+		if(NoticeDiff >= 0.5f)
 		{
 			LastNotedTime = Time.time;
 

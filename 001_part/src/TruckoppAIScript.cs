@@ -74,7 +74,7 @@ public class TruckoppAIScript : MonoBehaviour
 		float NoticeDiff = Time.time - LastNotedTime;
 		NoticeDiff = Mathf.Round(NoticeDiff * 10)/10;
 		
-		if(NoticeDiff == 0.5f)
+		if(NoticeDiff >= 0.5f)
 		{
 			LastNotedTime = Time.time;
 

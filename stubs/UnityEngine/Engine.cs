@@ -58,6 +58,7 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
+            Time.realtimeSinceStartup += seconds;
             Input.BeginFrame();
             GUI.BeginFrame();
             foreach (MonoBehaviour b in Live().Where(b => !b.started))

@@ -16,6 +16,8 @@ namespace UnityEngine
     public static class GUI
     {
         public static Color color = Color.white;
+        /// <summary>While false, Buttons and Toggles take no click.</summary>
+        public static bool enabled = true;
         internal static Vector2? click, held;
         static bool clickTaken;
         static Vector2 offset;
@@ -27,6 +29,7 @@ namespace UnityEngine
         {
             drawing = new List<GuiEntry>();
             clickTaken = false;
+            enabled = true;
             offset = default;
             groups.Clear();
         }
@@ -54,7 +57,7 @@ namespace UnityEngine
 
         static bool Clicked(Rect placed)
         {
-            if (clickTaken || click == null || !placed.Contains(click.Value)) return false;
+            if (!enabled || clickTaken || click == null || !placed.Contains(click.Value)) return false;
             clickTaken = true;
             return true;
         }

@@ -16,6 +16,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1;
+        /// <summary>The frames' own lengths, whatever timeScale is.</summary>
+        public static float realtimeSinceStartup { get; internal set; }
     }
 
     public static class Debug
