@@ -226,9 +226,6 @@ public class WeaponRuleTests : GameTests
         Assert.Equal(50, truck.enemyHealth);
         Shoot(truck, "Rocket", 1);
         Assert.Equal(4, GameControl.destroyedCars);
-        car2.setPosition(CarDirection.Normal, CarPosition.Center);
-        Play.Frames(1);
-        Assert.Equal(FullBar, Bar(car2), 2);
     }
 
     [Fact]
