@@ -22,8 +22,8 @@ public static class Levels
     {
         foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
             for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-                if (Directory.Exists(Path.Combine(dir.FullName, "001_part", "Resources")))
-                    return Path.Combine(dir.FullName, "001_part", "Resources");
+                if (Directory.Exists(Path.Combine(dir.FullName, "Assets", "Resources")))
+                    return Path.Combine(dir.FullName, "Assets", "Resources");
         return null;
     }
 
