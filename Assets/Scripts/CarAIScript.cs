@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class CarAIScript : MonoBehaviour
 {
-	public CarDirection carPosition;
+	public CarDirection carPosition = CarDirection.Right;
 	
 	private Transform mTransform;		// transform of the car object
 	
@@ -26,19 +26,10 @@ public class CarAIScript : MonoBehaviour
 	private float TotalDistanceRight;
 	private float TotalDistanceLeft;
 
-	private int TyreRotationSpeed;
+	private int TyreRotationSpeed = 10;
 
 	public AudioClip coinsSound;
 
-	public CarAIScript()
-	{
-		carPosition = CarDirection.Right;
-
-		TyreRotationSpeed = 10;
-
-		rotationValue = 0.5f;
-	}
-	
 	public virtual void Awake()
 	{
 		mTransform = transform;
@@ -161,7 +152,7 @@ public class CarAIScript : MonoBehaviour
 		}
 	}
 
-	private float rotationValue;
+	private float rotationValue = 0.5f;
 		
 	private bool SpeedAdded;
 
@@ -269,7 +260,4 @@ public class CarAIScript : MonoBehaviour
 	{
 		mTransform.rotation = Quaternion.identity;
 	}
-
-	public virtual void Main(){}
-			
 }

@@ -9,16 +9,11 @@ using System.Collections;
 public class NitroBoost : MonoBehaviour
 {
   private Transform target;
-  private int gap;
+  private int gap = 5;
   [NonSerialized]
   public static bool Collected;
   [NonSerialized]
   public static bool anim;
-
-  public NitroBoost()
-  {
-    this.gap = 5;
-  }
 
   public virtual void Start()
   {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[System.SerializableAttribute]
+[System.Serializable]
 
 public class Rifle_Bullet_Script : MonoBehaviour 
 {
@@ -38,6 +38,4 @@ public class Rifle_Bullet_Script : MonoBehaviour
     {
 		Destroy(gameObject);
 	}
-	
-	public virtual void Main(){}
 }

@@ -10,22 +10,15 @@ using System.Collections;
 public class RocketCollectionDetection : MonoBehaviour
 {
   private Transform target;
-  private int gap;
+  private int gap = 5;
   [NonSerialized]
   public static bool Collected;
   [NonSerialized]
   private static GameObject RocketPyramid;
-  public float distance;
-  public float angle;
+  public float distance = 2f;
+  public float angle = 45f;
   [NonSerialized]
   public static bool anim;
-
-  public RocketCollectionDetection()
-  {
-    this.gap = 5;
-    this.distance = 2f;
-    this.angle = 45f;
-  }
 
   public virtual void Start()
   {

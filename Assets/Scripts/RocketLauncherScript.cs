@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[System.SerializableAttribute]
+[System.Serializable]
 public class RocketLauncherScript : MonoBehaviour 
 {
 	public int RocketSpeed = 100;
@@ -45,6 +45,4 @@ public class RocketLauncherScript : MonoBehaviour
     {
 		Destroy(gameObject);
 	}
-	
-	public virtual void Main(){}
 }

@@ -11,9 +11,9 @@ public class TruckAIScript : MonoBehaviour
 	bool turned;
 	bool activated;
 
-	public CarDirection carDirection;
+	public CarDirection carDirection = CarDirection.Right;
 
-	public CarPosition carPosition;
+	public CarPosition carPosition = CarPosition.Left;
 
 
 	RaycastHit hit;
@@ -31,16 +31,16 @@ public class TruckAIScript : MonoBehaviour
 	private float TotalDistanceRight;
 	private float TotalDistanceLeft;
 
-	private int TyreRotationSpeed;
+	private int TyreRotationSpeed = 10;
 	
 	public AudioClip coinsSound;
 	public GameObject explosion_Prefab;
 
 	private bool Exploded;
 
-public float enemyHealth;			//to check for truck enemy live status
-public float totalenemyHealth;		//to check for truck enemy total health status
-public float enemyHealthPercnt;		//to Calculate health percentage for GUI bar (Max.=750)
+public float enemyHealth = 50;			//to check for truck enemy live status
+public float totalenemyHealth = 50;		//to check for truck enemy total health status
+public float enemyHealthPercnt = 750;		//to Calculate health percentage for GUI bar (Max.=750)
 private float healthBarCalc;			//Variable for GUI Health bar, as health is changing
 private float totalHealthBarWidth;	//Variable for GUI Health bar, as health is changing
 
@@ -51,21 +51,6 @@ public Vector3 screenPos;
 
 
 
-	public TruckAIScript()
-	{
-		carDirection = CarDirection.Right;
-		carPosition = CarPosition.Left;
-		
-		TyreRotationSpeed = 10;
-
-		rotationValue = 0.5f;
-		
-		
-		enemyHealth=50; //to check for enemy live status
-		totalenemyHealth=50;//to check for enemy total health status
-		enemyHealthPercnt=750; //to Calculate health percentage for GUI bar
-	}
-	
 	public virtual void Awake()
 	{
 		mTransform = transform;
@@ -246,7 +231,7 @@ public Vector3 screenPos;
 	
 	private bool SpeedAdded;
 
-	private float rotationValue;
+	private float rotationValue = 0.5f;
 
 	public virtual void NavigateToRight()
 	{		
@@ -428,9 +413,5 @@ public Vector3 screenPos;
 			GUI.DrawTexture( new Rect(screenPos.x, Screen.height-screenPos.y, Screen.width*totalHealthBarWidth,Screen.height*0.01f), enemyHealthBarFull);
 			GUI.DrawTexture( new Rect(screenPos.x, Screen.height-screenPos.y, Screen.width*healthBarCalc,Screen.height*0.01f), enemyHealthBarEmpty);
 		}
-	}	
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -11,9 +11,9 @@ public class TruckoppAIScript : MonoBehaviour
 	bool turned;
 	bool activated;
 
-	public CarDirection carDirection;
+	public CarDirection carDirection = CarDirection.Right;
 
-	public CarPosition carPosition;
+	public CarPosition carPosition = CarPosition.Left;
 
 
 	RaycastHit hit;
@@ -27,20 +27,10 @@ public class TruckoppAIScript : MonoBehaviour
 	private float TotalDistanceRight;
 	private float TotalDistanceLeft;
 
-	private int TyreRotationSpeed;
+	private int TyreRotationSpeed = 10;
 	
 	public AudioClip coinsSound;
 
-	public TruckoppAIScript()
-	{
-		carDirection = CarDirection.Right;
-		carPosition = CarPosition.Left;
-		
-		TyreRotationSpeed = 10;
-
-		rotationValue = 0.5f;
-	}
-	
 	public virtual void Awake()
 	{
 		mTransform = transform;
@@ -230,7 +220,7 @@ public class TruckoppAIScript : MonoBehaviour
 	
 	private bool SpeedAdded;
 
-	private float rotationValue;
+	private float rotationValue = 0.5f;
 
 	public virtual void NavigateToRight()
 	{		
@@ -341,6 +331,4 @@ public class TruckoppAIScript : MonoBehaviour
 	{
 		mTransform.rotation = Quaternion.identity;
 	}
-
-	public virtual void Main(){}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-[System.SerializableAttribute]
+[System.Serializable]
 public class WheelAlignment_Script : MonoBehaviour 
 {
 	public WheelCollider CorrespondingCollider;
@@ -44,6 +44,4 @@ public class WheelAlignment_Script : MonoBehaviour
 			Instantiate(SlipPrefab, CorrespondingGroundHit.point, Quaternion.identity);
 		}
 	}
-
-	public virtual void Main(){}
 }
