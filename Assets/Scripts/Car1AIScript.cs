@@ -294,9 +294,7 @@ public class Car1AIScript : MonoBehaviour
 	/// </summary>
 	public virtual void FindVehicleDistance (CarDirection direction)
 	{
-		CarDirection _direction = direction;
-		
-		if(_direction == CarDirection.Right)
+		if(direction == CarDirection.Right)
 		{
 			if(carPosition == CarPosition.Left)
 				TotalDistanceRight = Mathf.Abs(TrackCenterPos - mTransform.position.x);
@@ -304,7 +302,7 @@ public class Car1AIScript : MonoBehaviour
 				TotalDistanceRight = Mathf.Abs(TrackRightPos - mTransform.position.x);
 				
 		}
-		else if(_direction == CarDirection.Left)
+		else if(direction == CarDirection.Left)
 		{
 			if(carPosition == CarPosition.Right)
 				TotalDistanceLeft = Mathf.Abs(TrackCenterPos - mTransform.position.x);

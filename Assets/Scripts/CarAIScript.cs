@@ -196,9 +196,8 @@ public class CarAIScript : MonoBehaviour
 		float dx = TrackRightPos - ThisX;
 
 		// Share of the lane change still ahead, from 0 to 100: dx 8.5 of a total of 17 gives 50.
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceRight));
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceRight);
 
-		Quaternion targetRot;
 
 		Quaternion rotation = mTransform.rotation;
 		Vector3 angles = rotation.eulerAngles;
@@ -210,7 +209,6 @@ public class CarAIScript : MonoBehaviour
 
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			// Steering peaks halfway: percent 50 gives 5 degrees, and percent 90 or 10 gives 1
 			// degree.
 			if( percent > 50)
@@ -233,8 +231,7 @@ public class CarAIScript : MonoBehaviour
 		
 		float dx = Mathf.Abs(TrackLeftPos - ThisX);
 
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceLeft));
-		Quaternion targetRot;
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceLeft);
 		Quaternion rotation = mTransform.rotation;
 		Vector3 angles = rotation.eulerAngles;
 		// A negative yaw steers the other way; eulerAngles stores it in the 0 to 360 range.
@@ -244,7 +241,6 @@ public class CarAIScript : MonoBehaviour
 		
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			if( percent > 50)
 				rotationValue = (100 - percent) * 0.1f;
 			else if( percent <= 50)

@@ -118,9 +118,9 @@ public class GameGUI : MonoBehaviour
     this.RestartBtnStyle.active.background = Resources.Load("retry_h") as Texture2D;
     // Widths and heights both scale by screen width so the button keeps its shape; on 1280x720
     // this is 102x204 at (1088, 504).
-    this.BoostBtnRect = new Rect(0.85f * ((float) this.w), 0.7f * ((float) this.h), 0.08f * ((float) this.w), 0.16f * ((float) this.w));
-    this.BarFrameRect = new Rect(0.8f * ((float) this.w), 0.65f * ((float) this.h), 0.1f * ((float) this.w), 0.4f * ((float) this.w));
-    this.BarInnerRect = new Rect(0.8f * ((float) this.w), 0.65f * ((float) this.h), 0.2f * ((float) this.w), 0.2f * ((float) this.w));
+    this.BoostBtnRect = new Rect(0.85f * this.w, 0.7f * this.h, 0.08f * this.w, 0.16f * this.w);
+    this.BarFrameRect = new Rect(0.8f * this.w, 0.65f * this.h, 0.1f * this.w, 0.4f * this.w);
+    this.BarInnerRect = new Rect(0.8f * this.w, 0.65f * this.h, 0.2f * this.w, 0.2f * this.w);
     this.BoostBtnTex = Resources.Load("HUD/accel") as Texture2D;
     this.BoostBarFrameTex = Resources.Load("BarFrame") as Texture2D;
     this.BoostBarRedTex = Resources.Load("BarRed") as Texture2D;
@@ -130,11 +130,11 @@ public class GameGUI : MonoBehaviour
     // Update and the camera button dereference cameraScript, so an object named "Camera" with
     // CameraSmoothFollow must be in the scene.
     this.cameraScript = (CameraSmoothFollow) this.mainCamera.transform.GetComponent("CameraSmoothFollow");
-    this.DialogsBgRect = new LTRect(0.0f, 0.0f, (float) this.w, (float) this.h);
+    this.DialogsBgRect = new LTRect(0.0f, 0.0f, this.w, this.h);
     // Placed at x = w, just off the right edge of the screen.
-    this.PauseDlgRect = new LTRect((float) this.w, 0.0f, 0.98f * ((float) this.h), (float) this.h);
-    this.GOBigFrameRect = new LTRect(0.1f * ((float) this.h), 0.54f * ((float) this.h), 0.99f * ((float) this.h), (float) this.h);
-    this.GOSmallFrameRect = new LTRect((float) this.w, 0.2f * ((float) this.h), 0.67f * ((float) this.h), 0.6f * ((float) this.h));
+    this.PauseDlgRect = new LTRect(this.w, 0.0f, 0.98f * this.h, this.h);
+    this.GOBigFrameRect = new LTRect(0.1f * this.h, 0.54f * this.h, 0.99f * this.h, this.h);
+    this.GOSmallFrameRect = new LTRect(this.w, 0.2f * this.h, 0.67f * this.h, 0.6f * this.h);
     this.TempSize = this.size.x;
     // With BarLife at 500 and size.x at 40% of width, UnitSize on a 1280-wide screen is 512 / 500
     // = 1.024 pixels per unit.
@@ -193,7 +193,7 @@ public class GameGUI : MonoBehaviour
     else if (this.currentSpeed > GameControl.GetInstance().NormalSpeed)
     {
       GameControl.GetInstance().Speed = GameControl.GetInstance().NormalSpeed;
-      this.target.rigidbody.velocity = new Vector3(0.0f, 0.0f, (float) GameControl.GetInstance().NormalSpeed);
+      this.target.rigidbody.velocity = new Vector3(0.0f, 0.0f, GameControl.GetInstance().NormalSpeed);
     }
   }
 
@@ -272,13 +272,13 @@ public class GameGUI : MonoBehaviour
     // Shows the larger of stored best and this score, matching what was just saved.
     string bestScoreText = string.Empty + ((bestScore > score) ? bestScore : score);
     GUI.DrawTexture(this.DialogsBgRect.rect, this.GameOverBgTex);
-    GUI.DrawTexture(new Rect(0.45f * ((float) this.w), 0.3f * ((float) this.h), 0.45f * ((float) this.w), 0.13f * ((float) this.h)), this.PlayerScoreTex);
-    GUI.DrawTexture(new Rect(0.47f * ((float) this.w), 0.5f * ((float) this.h), 0.45f * ((float) this.w), 0.13f * ((float) this.h)), this.PlayerTopScoreTex);
-    GUI.Label(new Rect(0.6f * ((float) this.w), 0.3f * ((float) this.h), 0.35f * ((float) this.w), 0.15f * ((float) this.h)), scoreText, this.MainGUI);
-    GUI.Label(new Rect(0.6f * ((float) this.w), 0.52f * ((float) this.h), 0.35f * ((float) this.w), 0.1f * ((float) this.h)), bestScoreText, this.MainGUI);
+    GUI.DrawTexture(new Rect(0.45f * this.w, 0.3f * this.h, 0.45f * this.w, 0.13f * this.h), this.PlayerScoreTex);
+    GUI.DrawTexture(new Rect(0.47f * this.w, 0.5f * this.h, 0.45f * this.w, 0.13f * this.h), this.PlayerTopScoreTex);
+    GUI.Label(new Rect(0.6f * this.w, 0.3f * this.h, 0.35f * this.w, 0.15f * this.h), scoreText, this.MainGUI);
+    GUI.Label(new Rect(0.6f * this.w, 0.52f * this.h, 0.35f * this.w, 0.1f * this.h), bestScoreText, this.MainGUI);
     // Set after the labels, so it only affects later draws.
     this.MainGUI.fontSize = GameControl.GetFontSize(15);
-    if (GUI.Button(new Rect(0.14f * ((float) this.w), 0.4f * ((float) this.h), 0.3f * ((float) this.w), 0.25f * ((float) this.h)), string.Empty, this.RestartBtnStyle))
+    if (GUI.Button(new Rect(0.14f * this.w, 0.4f * this.h, 0.3f * this.w, 0.25f * this.h), string.Empty, this.RestartBtnStyle))
     {
       Time.timeScale = 1f;
       GameState = GameStates.LOADING;
@@ -287,7 +287,7 @@ public class GameGUI : MonoBehaviour
       GameControl.GetInstance().ResetGameData();
       Application.LoadLevel(Application.loadedLevel);
     }
-    if (GUI.Button(new Rect(0.14f * ((float) this.w), 0.6f * ((float) this.h), 0.3f * ((float) this.w), 0.25f * ((float) this.h)), string.Empty, this.MenuBtnStyle))
+    if (GUI.Button(new Rect(0.14f * this.w, 0.6f * this.h, 0.3f * this.w, 0.25f * this.h), string.Empty, this.MenuBtnStyle))
     {
       Time.timeScale = 1f;
       GameState = GameStates.LOADING;
@@ -302,8 +302,8 @@ public class GameGUI : MonoBehaviour
   /// </summary>
   public virtual void ShowPauseDialog()
   {
-    GUI.DrawTexture(new Rect(0f, 0f, (float) this.w, (float) this.h), this.PauseDlgTex);
-    if (GUI.Button(new Rect(0.37f * ((float) this.w), 0.35f * ((float) this.h), 0.3f * ((float) this.w), 0.22f * ((float) this.h)), string.Empty, this.ResumeBtnStyle))
+    GUI.DrawTexture(new Rect(0f, 0f, this.w, this.h), this.PauseDlgTex);
+    if (GUI.Button(new Rect(0.37f * this.w, 0.35f * this.h, 0.3f * this.w, 0.22f * this.h), string.Empty, this.ResumeBtnStyle))
     {
       GameState = GameStates.RUNNING;
       Time.timeScale = 1.0f;
@@ -312,12 +312,12 @@ public class GameGUI : MonoBehaviour
         AudioListener.pause = false;
       }
     }
-    if (GUI.Button(new Rect(0.37f * ((float) this.w), 0.55f * ((float) this.h), 0.3f * ((float) this.w), 0.22f * ((float) this.h)), string.Empty, this.RestartBtnStyle))
+    if (GUI.Button(new Rect(0.37f * this.w, 0.55f * this.h, 0.3f * this.w, 0.22f * this.h), string.Empty, this.RestartBtnStyle))
     {
       Application.LoadLevel(Application.loadedLevel);
       GameControl.GetInstance().ResetGameData();
     }
-    if (GUI.Button(new Rect(0.37f * ((float) this.w), 0.75f * ((float) this.h), 0.3f * ((float) this.w), 0.22f * ((float) this.h)), string.Empty, this.MenuBtnStyle))
+    if (GUI.Button(new Rect(0.37f * this.w, 0.75f * this.h, 0.3f * this.w, 0.22f * this.h), string.Empty, this.MenuBtnStyle))
     {
       Time.timeScale = 1f;
       GameState = GameStates.LOADING;
@@ -358,29 +358,29 @@ public class GameGUI : MonoBehaviour
     this.MainGUI.normal.textColor = Color.white;
     this.MainGUI.alignment = TextAnchor.MiddleCenter;
     // Height scales with width so the panel keeps its aspect ratio.
-    GUI.DrawTexture(new Rect(0f, 0.03f * ((float) this.h), 0.24f * ((float) this.w), 0.08f * ((float) this.w)), this.HudBg1);
-    GUI.DrawTexture(new Rect(((float) this.w) * 0.78f, 0.03f * ((float) this.h), 0.24f * ((float) this.w), 0.08f * ((float) this.w)), this.HudBg2);
-    GUI.Label(new Rect(0.02f * ((float) this.w), 0.03f * ((float) this.h), 0.19f * ((float) this.w), 0.1f * ((float) this.h)), string.Empty + GameControl.score, this.MainGUI);
-    GUI.Label(new Rect(0.82f * ((float) this.w), 0.03f * ((float) this.h), 0.16f * ((float) this.w), 0.1f * ((float) this.h)), string.Empty + GameControl.destroyedCars, this.MainGUI);
+    GUI.DrawTexture(new Rect(0f, 0.03f * this.h, 0.24f * this.w, 0.08f * this.w), this.HudBg1);
+    GUI.DrawTexture(new Rect(this.w * 0.78f, 0.03f * this.h, 0.24f * this.w, 0.08f * this.w), this.HudBg2);
+    GUI.Label(new Rect(0.02f * this.w, 0.03f * this.h, 0.19f * this.w, 0.1f * this.h), string.Empty + GameControl.score, this.MainGUI);
+    GUI.Label(new Rect(0.82f * this.w, 0.03f * this.h, 0.16f * this.w, 0.1f * this.h), string.Empty + GameControl.destroyedCars, this.MainGUI);
     if (GameControl.RaceType == "TimeTrial")
     {
-      GUI.DrawTexture(new Rect(0.86f * ((float) this.w), 0.32f * ((float) this.h), 0.13f * ((float) this.w), 0.07f * ((float) this.w)), this.Timeleft);
-      GUI.Label(new Rect(0.87f * ((float) this.w), 0.345f * ((float) this.h), 0.1f * ((float) this.w), 0.01f * ((float) this.h)), string.Empty + PlayerCar_Script.time, this.MainGUI);
+      GUI.DrawTexture(new Rect(0.86f * this.w, 0.32f * this.h, 0.13f * this.w, 0.07f * this.w), this.Timeleft);
+      GUI.Label(new Rect(0.87f * this.w, 0.345f * this.h, 0.1f * this.w, 0.01f * this.h), string.Empty + PlayerCar_Script.time, this.MainGUI);
     }
     // Pausing sets timeScale to 0 and mutes audio; Resume only unmutes when VolumeOn is set.
-    if (GUI.Button(new Rect(((float) this.w) - (0.2f * ((float) this.w)), 0.17f * ((float) this.h), 0.15f * ((float) this.w), 0.15f * ((float) this.w)), string.Empty, this.PauseBtnStyle))
+    if (GUI.Button(new Rect(this.w - (0.2f * this.w), 0.17f * this.h, 0.15f * this.w, 0.15f * this.w), string.Empty, this.PauseBtnStyle))
     {
       PlayerPrefs.SetInt("unity", 1);
       Time.timeScale = 0.0f;
       AudioListener.pause = true;
       GameState = GameStates.PAUSED;
     }
-    if (GUI.Button(new Rect(0.85f * ((float) this.w), 0.5f * ((float) this.h), 0.15f * ((float) this.w), 0.15f * ((float) this.w)), string.Empty, this.RocketfireTex))
+    if (GUI.Button(new Rect(0.85f * this.w, 0.5f * this.h, 0.15f * this.w, 0.15f * this.w), string.Empty, this.RocketfireTex))
     {
       PlayerCar_Script.Rocket = true;
     }
     // RepeatButton is true while held, so Isfire follows the press and clears on release.
-    if (GUI.RepeatButton(new Rect(0.85f * ((float) this.w), 0.7f * ((float) this.h), 0.15f * ((float) this.w), 0.15f * ((float) this.w)), string.Empty, this.bulletfireTex))
+    if (GUI.RepeatButton(new Rect(0.85f * this.w, 0.7f * this.h, 0.15f * this.w, 0.15f * this.w), string.Empty, this.bulletfireTex))
     {
       PlayerCar_Script.Isfire = true;
     }
@@ -388,8 +388,8 @@ public class GameGUI : MonoBehaviour
     {
       PlayerCar_Script.Isfire = false;
     }
-    GUI.Label(new Rect(0.85f * ((float) this.w), 0.52f * ((float) this.h), 0.1f * ((float) this.w), 0.1f * ((float) this.w)), string.Empty + GameControl.rocketsCollected, this.MainGUI);
-    if (GUI.Button(new Rect(0.02f * ((float) this.w), 0.17f * ((float) this.h), 0.15f * ((float) this.w), 0.15f * ((float) this.w)), string.Empty, this.CameraBtnStyle))
+    GUI.Label(new Rect(0.85f * this.w, 0.52f * this.h, 0.1f * this.w, 0.1f * this.w), string.Empty + GameControl.rocketsCollected, this.MainGUI);
+    if (GUI.Button(new Rect(0.02f * this.w, 0.17f * this.h, 0.15f * this.w, 0.15f * this.w), string.Empty, this.CameraBtnStyle))
     {
       // Toggles between near (8, 20) and far (18, 30) views; after a crash it always goes back to
       // near.

@@ -697,7 +697,7 @@ public class PlayerCar_Script : MonoBehaviour
         // Traffic appears GapBetweenCars units ahead of the car's current z.
         long TrafficVehiclePos = (long)(_transform.position.z + GapBetweenCars);
         //..:: Creating Random Vehicle ::..
-        int RndCar = UnityEngine.Random.Range(1, 4); ;
+        int RndCar = UnityEngine.Random.Range(1, 4);
         int RndTrack = 0;
 
 

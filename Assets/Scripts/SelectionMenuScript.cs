@@ -107,7 +107,7 @@ public class SelectionMenuScript : MonoBehaviour {
 		if (!raceselection) {
 			// Width and height both scale with h to keep the bar's shape. For example, h=720 gives
 			// 424.8 x 122.4 at y 43.2.
-			Rect leftarrPos = new Rect (0 * (float)w, 0.06f * h, 0.59f * h, 0.17f * h);
+			Rect leftarrPos = new Rect (0 * w, 0.06f * h, 0.59f * h, 0.17f * h);
 
 			GUI.BeginGroup (leftarrPos, leftbarStyle);
 			int barwidth = (int)leftarrPos.width;

@@ -82,7 +82,7 @@ public Vector3 screenPos;
 		enemyHealthBarEmpty = (Texture2D)Resources.Load("Health-bar2");
 		enemyHealthBarFull = (Texture2D)Resources.Load("Health-bar-e");
 		// Full-bar width as a fraction of the screen width: 50 / 750 is about 0.067.
-		totalHealthBarWidth = (float)enemyHealth/enemyHealthPercnt;
+		totalHealthBarWidth = enemyHealth/enemyHealthPercnt;
 	
 	}
 
@@ -248,9 +248,8 @@ public Vector3 screenPos;
 		else
 			dx =  Mathf.Abs(TrackRightPos - ThisX);
 
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceRight));
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceRight);
 		
-		Quaternion targetRot;
 		
 		Quaternion rotation = mTransform.rotation;
 		Vector3 angles = rotation.eulerAngles;
@@ -260,7 +259,6 @@ public Vector3 screenPos;
 
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			if( percent > 50)
 				rotationValue = (100 - percent) * 0.1f;
 			else if( percent <= 50)
@@ -287,10 +285,9 @@ public Vector3 screenPos;
 		else
 			dx =  Mathf.Abs(TrackLeftPos - ThisX);
 
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceLeft));
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceLeft);
 		
 
-		Quaternion targetRot;
 		
 		
 		Quaternion rotation = mTransform.rotation;
@@ -301,7 +298,6 @@ public Vector3 screenPos;
 		
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			if( percent > 50)
 				rotationValue = (100 - percent) * 0.1f;
 			else if( percent <= 50)
@@ -376,7 +372,7 @@ public Vector3 screenPos;
 					enemyHealth = enemyHealth - 1;	
 					// The bar shrinks with health: 25 health gives 25 / 750, about 0.033 of the
 					// screen width. It stays 0 until the first hit.
-					healthBarCalc = (float)enemyHealth/enemyHealthPercnt;// each time enemy health changes for GUI bar
+					healthBarCalc = enemyHealth/enemyHealthPercnt;// each time enemy health changes for GUI bar
 					
 				}
 				

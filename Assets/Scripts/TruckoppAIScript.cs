@@ -237,9 +237,8 @@ public class TruckoppAIScript : MonoBehaviour
 		else
 			dx =  Mathf.Abs(TrackRightPos - ThisX);
 
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceRight));
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceRight);
 		
-		Quaternion targetRot;
 
 		Quaternion rotation = mTransform.rotation;
 		Vector3 angles = rotation.eulerAngles;
@@ -249,7 +248,6 @@ public class TruckoppAIScript : MonoBehaviour
 
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			if( percent > 50)
 				rotationValue = (100 - percent) * 0.1f;
 			else if( percent <= 50)
@@ -276,10 +274,9 @@ public class TruckoppAIScript : MonoBehaviour
 		else
 			dx =  Mathf.Abs(TrackLeftPos - ThisX);
 
-		int percent = (int) Mathf.Abs(((float) dx * 100/(float) TotalDistanceLeft));
+		int percent = (int) Mathf.Abs(dx * 100 / TotalDistanceLeft);
 		
 
-		Quaternion targetRot;
 
 		Quaternion rotation = mTransform.rotation;
 		Vector3 angles = rotation.eulerAngles;
@@ -289,7 +286,6 @@ public class TruckoppAIScript : MonoBehaviour
 		
 		if(percent > 1)
 		{		
-			targetRot = new Quaternion();
 			if( percent > 50)
 				rotationValue = (100 - percent) * 0.1f;
 			else if( percent <= 50)
