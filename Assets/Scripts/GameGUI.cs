@@ -346,8 +346,8 @@ public class GameGUI : MonoBehaviour
   /// </summary>
   public virtual void SaveCoins()
   {
-    int num = GameControl.coins + PlayerPrefs.GetInt(GameControl.COINS_KEY);
-    PlayerPrefs.SetInt(GameControl.COINS_KEY, num);
+    int totalCoins = GameControl.coins + PlayerPrefs.GetInt(GameControl.COINS_KEY);
+    PlayerPrefs.SetInt(GameControl.COINS_KEY, totalCoins);
     PlayerPrefs.Save();
   }
 

@@ -604,13 +604,13 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // One collision is one rocket hit, however many of its contacts report the rocket.
         bool rocketHit = false;
-        foreach (ContactPoint var_ContactPoint in collision.contacts)
+        foreach (ContactPoint contact in collision.contacts)
         {
             if (!Guard)
-                if (var_ContactPoint.otherCollider.name.Equals("SideCollider1")
-                    || var_ContactPoint.otherCollider.name.Equals("SideCollider2")
-                    || var_ContactPoint.otherCollider.name.Equals("Collider1")
-                    || var_ContactPoint.otherCollider.name.Equals("Collider2"))
+                if (contact.otherCollider.name.Equals("SideCollider1")
+                    || contact.otherCollider.name.Equals("SideCollider2")
+                    || contact.otherCollider.name.Equals("Collider1")
+                    || contact.otherCollider.name.Equals("Collider2"))
                 {
 
                     // timer is reset on every damaging hit, so obstacles deal damage at most once
@@ -638,10 +638,10 @@ public class PlayerCar_Script : MonoBehaviour
 
             // Only a contact on this car's own Collider2 starts the countdown to setting the car
             // upright.
-            if (var_ContactPoint.thisCollider.name.Equals("Collider2"))
+            if (contact.thisCollider.name.Equals("Collider2"))
                 dest = true;
 
-            if (!rocketHit && var_ContactPoint.otherCollider.tag.Equals("RocketLauncherRPG"))
+            if (!rocketHit && contact.otherCollider.tag.Equals("RocketLauncherRPG"))
             {
                 rocketHit = true;
 
@@ -652,7 +652,7 @@ public class PlayerCar_Script : MonoBehaviour
 
                 if (plyerCarHealth < 1)
                 {
-                    var_ContactPoint.otherCollider.gameObject.SetActive(false);
+                    contact.otherCollider.gameObject.SetActive(false);
                     if (!Exploded)
                     {
                         // Exploded makes the freeze and the clamp to zero happen once, even if

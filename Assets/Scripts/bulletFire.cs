@@ -13,9 +13,9 @@ public class bulletFire : MonoBehaviour
   public float reloadtime = 4f;
   public int magcount = 10;
   /// <summary>
-  /// Hex literal; a full magazine is 21 bullets.
+  /// Bullets in a full magazine.
   /// </summary>
-  public int magbulletcount = 0x15;
+  public int magbulletcount = 21;
   public int bulletcount;
   private bool reloading;
 
@@ -41,10 +41,10 @@ public class bulletFire : MonoBehaviour
   {
     if (Input.GetKeyDown(KeyCode.Z) && (this.bulletcount > 0) && !this.reloading)
     {
-      Rigidbody rigidbody = UnityEngine.Object.Instantiate(this.bullet, base.transform.position, base.transform.rotation) as Rigidbody;
+      Rigidbody shot = Instantiate(this.bullet, base.transform.position, base.transform.rotation) as Rigidbody;
       // Local forward turned into world space so the push follows the gun's facing.
-      Vector3 vector = base.transform.TransformDirection(Vector3.forward);
-      rigidbody.AddForce(vector * this.power);
+      Vector3 direction = base.transform.TransformDirection(Vector3.forward);
+      shot.AddForce(direction * this.power);
       // The shot that empties the magazine uses it up; while magazines remain, the next one is
       // loaded after reloadtime seconds.
       this.bulletcount--;
