@@ -24,7 +24,7 @@ public class GameControl
   public static bool isBoosted;
   public static bool NosCollected;
 
-  // The three lanes, as PlayerCar_Script places its coin pyramids.
+  // The three lanes, where PlayerCar_Script places traffic and its coin and rocket pyramids.
   public static float CarPosLeft = -84.22703f;
   public static float CarPosCenter = -72.66836f;
   public static float CarPosRight = -57.76356f;

@@ -114,13 +114,12 @@ public class PlayerCar_Script : MonoBehaviour
     float steerSensitivity = 1;
 
     // low-pass filter parameters to reconstruct the original gravity
-    float AccelerometerUpdateInterval = 1.0f / 60.0f;
-    float LowPassKernelWidthInSeconds = 5.0f;
+    const float AccelerometerUpdateInterval = 1.0f / 60.0f;
+    const float LowPassKernelWidthInSeconds = 5.0f;
     /// <summary>
-    /// Equals AccelerometerUpdateInterval / LowPassKernelWidthInSeconds. Each
-    /// LowPassFilterAccelerometer call moves 1/300 of the way toward the raw reading.
+    /// Each LowPassFilterAccelerometer call moves 1/300 of the way toward the raw reading.
     /// </summary>
-    float LowPassFilterFactor = (1.0f / 60.0f) / 5.0f;
+    float LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
     Vector3 lowPassValue = Vector3.zero;
 
     #endregion
@@ -967,15 +966,15 @@ public class PlayerCar_Script : MonoBehaviour
         switch (RndPyramid)
         {
             case 1:
-                // One pyramid object is moved, never cloned. The x picks one of three fixed
-                // positions, 300 to 399 units ahead.
-                CoinsPyramid.position = new Vector3(-84.22703f, coinsYPos, (Position.z + dis));
+                // One pyramid object is moved, never cloned. The x picks one of the three lanes,
+                // 300 to 399 units ahead.
+                CoinsPyramid.position = new Vector3(CarPosLeft, coinsYPos, (Position.z + dis));
                 break;
             case 2:
-                CoinsPyramid.position = new Vector3(-72.66836f, coinsYPos, (Position.z + dis));
+                CoinsPyramid.position = new Vector3(CarPosCenter, coinsYPos, (Position.z + dis));
                 break;
             case 3:
-                CoinsPyramid.position = new Vector3(-57.76356f, coinsYPos, (Position.z + dis));
+                CoinsPyramid.position = new Vector3(CarPosRight, coinsYPos, (Position.z + dis));
                 break;
         }
 
@@ -998,13 +997,13 @@ public class PlayerCar_Script : MonoBehaviour
         switch (RndPyramid)
         {
             case 1:
-                RocketLauncherPyramid.position = new Vector3(-84.22703f, RocketLauncherYPos, (Position.z + dis));
+                RocketLauncherPyramid.position = new Vector3(CarPosLeft, RocketLauncherYPos, (Position.z + dis));
                 break;
             case 2:
-                RocketLauncherPyramid.position = new Vector3(-72.66836f, RocketLauncherYPos, (Position.z + dis));
+                RocketLauncherPyramid.position = new Vector3(CarPosCenter, RocketLauncherYPos, (Position.z + dis));
                 break;
             case 3:
-                RocketLauncherPyramid.position = new Vector3(-57.76356f, RocketLauncherYPos, (Position.z + dis));
+                RocketLauncherPyramid.position = new Vector3(CarPosRight, RocketLauncherYPos, (Position.z + dis));
                 break;
         }
 
