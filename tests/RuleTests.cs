@@ -1,4 +1,4 @@
-// Tests of the rules, branches and error paths the jobs rest on, and of each mended fault.
+// Tests of the rules, branches and error paths the game's features rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,9 +1,9 @@
-// One test for each job of the game, run through its scripts as the Player joins them.
+// One test for each feature of the game, run through its scripts as the Player joins them.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests : GameTests
+public class FeatureTests : GameTests
 {
     [Fact]
     public void MainMenuTogglesSoundOpensGarageStoreShareAndExitDialog()
@@ -285,10 +285,7 @@ public class JobTests : GameTests
         Assert.Equal(1, GameControl.destroyedCars);
         Assert.Equal(500, GameControl.score);
     }
-}
 
-public class MoreJobTests : GameTests
-{
     [Fact]
     public void OtherTrafficDrivesStraightensTurnsRoundInTwoWayChangesLaneAndIsPassed()
     {
